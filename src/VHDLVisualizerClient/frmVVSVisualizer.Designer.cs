@@ -158,7 +158,6 @@ namespace VHDLVisualizerClient
             // 
             // toolStripMenuItem1
             // 
-            this.toolStripMenuItem1.Enabled = false;
             this.toolStripMenuItem1.Name = "toolStripMenuItem1";
             this.toolStripMenuItem1.Size = new System.Drawing.Size(149, 22);
             this.toolStripMenuItem1.Text = "Open xVHDL";
@@ -222,7 +221,6 @@ namespace VHDLVisualizerClient
             // 
             // optimalizeToolStripMenuItem
             // 
-            this.optimalizeToolStripMenuItem.Enabled = false;
             this.optimalizeToolStripMenuItem.Name = "optimalizeToolStripMenuItem";
             this.optimalizeToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
             this.optimalizeToolStripMenuItem.Text = "&Optimalize";
@@ -230,7 +228,6 @@ namespace VHDLVisualizerClient
             // 
             // branchPointsToolStripMenuItem
             // 
-            this.branchPointsToolStripMenuItem.Enabled = false;
             this.branchPointsToolStripMenuItem.Name = "branchPointsToolStripMenuItem";
             this.branchPointsToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
             this.branchPointsToolStripMenuItem.Text = "&Branch Points";
@@ -252,20 +249,26 @@ namespace VHDLVisualizerClient
             // 
             this.simulateToolStripMenuItem.Name = "simulateToolStripMenuItem";
             this.simulateToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
+            this.simulateToolStripMenuItem.CheckOnClick = true;
+            this.simulateToolStripMenuItem.Text = "Simulate";
+            this.simulateToolStripMenuItem.CheckedChanged += new System.EventHandler(this.simulateToolStripMenuItem_CheckedChanged);
             // 
             // ghdlSimulationToolStripMenuItem
             // 
             this.ghdlSimulationToolStripMenuItem.Name = "ghdlSimulationToolStripMenuItem";
             this.ghdlSimulationToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
+            this.ghdlSimulationToolStripMenuItem.Text = "GHDL Simulation";
+            this.ghdlSimulationToolStripMenuItem.Click += new System.EventHandler(this.procedureToolStripMenuItem_Click);
             // 
             // gTKWaveToolStripMenuItem
             // 
             this.gTKWaveToolStripMenuItem.Name = "gTKWaveToolStripMenuItem";
             this.gTKWaveToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
+            this.gTKWaveToolStripMenuItem.Text = "GTKWave";
+            this.gTKWaveToolStripMenuItem.Click += new System.EventHandler(this.gTKWaveToolStripMenuItem_Click);
             // 
             // calculatorToolStripMenuItem
             // 
-            this.calculatorToolStripMenuItem.Enabled = false;
             this.calculatorToolStripMenuItem.Name = "calculatorToolStripMenuItem";
             this.calculatorToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
             this.calculatorToolStripMenuItem.Text = "Set Tools Path";
@@ -653,6 +656,7 @@ namespace VHDLVisualizerClient
             this.comboBox1.Name = "comboBox1";
             this.comboBox1.Size = new System.Drawing.Size(111, 21);
             this.comboBox1.TabIndex = 3;
+            this.comboBox1.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
             // 
             // splitter1
             // 

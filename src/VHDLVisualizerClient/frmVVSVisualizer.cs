@@ -6,9 +6,7 @@ using System.Windows.Forms;
 
 using Netron;
 
-using Netron.GraphLib.Configuration;
 using Netron.GraphLib.UI;
-using Netron.GraphLib.Attributes;
 using Netron.GraphLib;
 using Netron.GraphLib.BasicShapes;
 using System.Xml.Linq;
@@ -2554,6 +2552,41 @@ namespace VHDLVisualizerClient
         private void checkBox3_CheckedChanged(object sender, EventArgs e)
         {
             updateList();
+        }
+
+        /// <summary>
+        /// Shows the values at the chosen time: the local model reapplies the changes up to it,
+        /// after GHDL the VCD's values up to it are taken.
+        /// </summary>
+        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (simulDesignIndex == -1 || comboBox1.SelectedItem == null)
+                return;
+            int time = (int)comboBox1.SelectedItem;
+            if (!IsGHDLSim)
+            {
+                simul.time = time;
+                simul.Prirad(designs[simulDesignIndex].Architecture.GetEntityArchitectureName());
+            }
+            else
+                gs.GetValues(time);
+            updateList();
+        }
+
+        /// <summary>
+        /// Simulate marks the ports of every design, so the hover pop-up shows their GHDL values.
+        /// </summary>
+        private void simulateToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
+        {
+            foreach (Design design in designs)
+                foreach (Shape shape in design.VhdlProject.graphControl.Shapes)
+                    if (shape is VHDLPort)
+                        (shape as VHDLPort).IsSimulation = simulateToolStripMenuItem.Checked;
+        }
+
+        private void gTKWaveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            GTKWave(true);
         }
 
         /// <summary>

@@ -215,11 +215,11 @@ namespace VisualizationClient
                 foreach (Design d in Designs)
                 {
                     //update the instances
-                    IEnumerable<XElement> allinstances = d.XMLModule.Element("VerilogInstances").Elements("ModuleInstance");
+                    IEnumerable<XElement> allinstances = d.XMLModule.Element("VerilogInstances").Elements("EntityInstance");
                     foreach (XElement e in allinstances)
                     {
                         string instancename = e.Element("InstanceName").Value;
-                        string modulename = e.Element("ModuleName").Value;
+                        string modulename = e.Element("EntityName").Value;
 
                         foreach (Shape s in d.VerilogProject.graphControl.Shapes)
                         {
@@ -295,9 +295,9 @@ namespace VisualizationClient
                     IEnumerable<XElement> allconnections = d.XMLModule.Element("VerilogConnections").Elements("VerilogConnection");
                     foreach (XElement c in allconnections)
                     {
-                        string con_from_instancemodulename = c.Element("PortFrom").Attribute("InstanceModuleName").Value;
+                        string con_from_instancemodulename = c.Element("PortFrom").Attribute("InstanceEntityName").Value;
                         string con_from_portname = c.Element("PortFrom").Attribute("portName").Value;
-                        string con_to_instancemodulename = c.Element("PortTo").Attribute("InstanceModuleName").Value;
+                        string con_to_instancemodulename = c.Element("PortTo").Attribute("InstanceEntityName").Value;
                         string con_to_portname = c.Element("PortTo").Attribute("portName").Value;
 
                         foreach (Connection con in d.VerilogProject.graphControl.Connections)
@@ -381,7 +381,7 @@ namespace VisualizationClient
                 }
 
                 //now update everything
-                XElement mymodules = XHDLProject.Element("VerilogProject").Element("Modules");
+                XElement mymodules = XHDLProject.Element("VHDLProject").Element("Architectures");
                 mymodules.RemoveNodes();
                 foreach (Design d in Designs)
                 {

@@ -52,9 +52,11 @@ namespace VHDLShapesLibrary
 
         /// <summary>
         /// Replaces the bends of one wire. Its vertical run goes in the first channel, from shift
-        /// past the source's offset onwards, that no other wire's vertical run and no block
-        /// occupies over the same height; a wire from the same port reuses that port's channel.
-        /// A wire that runs backwards goes around below the whole diagram.
+        /// past the source's offset onwards, where neither it nor the horizontal runs to it meet a
+        /// block or another wire; a wire from the same port reuses that port's channel. When there
+        /// is no such channel (or the wire runs backwards) it goes down a channel after the
+        /// source, along a free lane below the blocks in its way and up a channel before the
+        /// target.
         /// </summary>
         public void DCreateConnectionPath(Connection connection, GraphControl control, float shift, List<Connection> others)
         {
@@ -62,68 +64,64 @@ namespace VHDLShapesLibrary
                 connection.RemoveConnectionPoint(point);
             PointF start = connection.From.Point;
             PointF end = connection.To.Point;
-            if (Math.Abs(start.Y - end.Y) < 0.5f && end.X > start.X)
+            if (Math.Abs(start.Y - end.Y) < 0.5f && end.X > start.X && IsFree(connection, control, start, end, others))
                 return;
 
-            if (end.X - start.X >= 2 * _offset)
+            List<float> channels = new List<float>();
+            foreach (Connection other in others)
+                if (other != connection && other.From == connection.From && other.GetIntersectionPoints().Count > 0)
+                    channels.Add(other.GetIntersectionPoints()[0].X);
+            for (float x = start.X + _offset + shift; x <= end.X - _offset; x += _spacing)
+                channels.Add(x);
+            foreach (float x in channels)
             {
-                float x = Channel(connection, control, start.X + _offset + shift, end.X - _offset, start.Y, end.Y, others);
-                connection.AddConnectionPoint(new PointF(x, start.Y));
-                connection.AddConnectionPoint(new PointF(x, end.Y));
-                return;
+                PointF first = new PointF(x, start.Y), second = new PointF(x, end.Y);
+                if (x > start.X && x < end.X && IsFree(connection, control, start, first, others) && IsFree(connection, control, first, second, others) && IsFree(connection, control, second, end, others))
+                {
+                    connection.AddConnectionPoint(first);
+                    connection.AddConnectionPoint(second);
+                    return;
+                }
             }
 
-            float bottom = 0;
+            float x1 = start.X + _offset + shift, x2 = end.X - _offset;
+            while (!IsFree(connection, control, start, new PointF(x1, start.Y), others) || !IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, start.Y + _spacing), others))
+                x1 += _spacing;
+            while (!IsFree(connection, control, new PointF(x2, end.Y), end, others) || !IsFree(connection, control, new PointF(x2, end.Y), new PointF(x2, end.Y + _spacing), others))
+                x2 -= _spacing;
+            float lane = Math.Max(start.Y, end.Y);
             foreach (Shape shape in control.Shapes)
-                bottom = Math.Max(bottom, shape.Y + shape.Height);
-            foreach (Connection other in others)
-                if (other != connection)
-                    foreach (PointF point in other.GetIntersectionPoints())
-                        bottom = Math.Max(bottom, point.Y);
-            bottom += _spacing;
-            float x1 = Channel(connection, control, start.X + _offset + shift, float.MaxValue, start.Y, bottom, others);
-            float x2 = Channel(connection, control, end.X - _offset, float.MinValue, bottom, end.Y, others);
+                if (shape is VHDLEntity && shape.X <= Math.Max(x1, x2) && shape.X + shape.Width >= Math.Min(x1, x2))
+                    lane = Math.Max(lane, shape.Y + shape.Height);
+            lane += _spacing;
+            while (!IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, lane), others) || !IsFree(connection, control, new PointF(x1, lane), new PointF(x2, lane), others) || !IsFree(connection, control, new PointF(x2, lane), new PointF(x2, end.Y), others))
+                lane += _spacing;
             connection.AddConnectionPoint(new PointF(x1, start.Y));
-            connection.AddConnectionPoint(new PointF(x1, bottom));
-            connection.AddConnectionPoint(new PointF(x2, bottom));
+            connection.AddConnectionPoint(new PointF(x1, lane));
+            connection.AddConnectionPoint(new PointF(x2, lane));
             connection.AddConnectionPoint(new PointF(x2, end.Y));
         }
 
         /// <summary>
-        /// The x of a free vertical run from y1 to y2, searched from first towards last in steps
-        /// of Spacing; last itself when none is free.
+        /// True when the straight run from p to q crosses no block and runs along no run of a
+        /// wire from another port closer than Spacing.
         /// </summary>
-        private float Channel(Connection connection, GraphControl control, float first, float last, float y1, float y2, List<Connection> others)
+        private bool IsFree(Connection connection, GraphControl control, PointF p, PointF q, List<Connection> others)
         {
-            foreach (Connection other in others)
-                if (other != connection && other.From == connection.From && other.GetIntersectionPoints().Count == 2)
-                {
-                    float shared = other.GetIntersectionPoints()[0].X;
-                    if ((shared - first) * (last - shared) >= 0 && IsFree(connection, control, shared, y1, y2, others))
-                        return shared;
-                }
-            float step = last >= first ? _spacing : -_spacing;
-            for (float x = first; step > 0 ? x <= last : x >= last; x += step)
-                if (IsFree(connection, control, x, y1, y2, others))
-                    return x;
-            return Math.Abs(last) == float.MaxValue ? first : last;
-        }
-
-        private bool IsFree(Connection connection, GraphControl control, float x, float y1, float y2, List<Connection> others)
-        {
-            float top = Math.Min(y1, y2), bottom = Math.Max(y1, y2);
+            RectangleF run = RectangleF.FromLTRB(Math.Min(p.X, q.X), Math.Min(p.Y, q.Y), Math.Max(p.X, q.X), Math.Max(p.Y, q.Y));
             foreach (Shape shape in control.Shapes)
-                if (shape is VHDLEntity)
-                    if (x >= shape.X - 1 && x <= shape.X + shape.Width + 1 && shape.Y <= bottom && shape.Y + shape.Height >= top)
-                        return false;
+                if (shape is VHDLEntity && RectangleF.FromLTRB(shape.X + 6, shape.Y, shape.X + shape.Width - 6, shape.Y + shape.Height).IntersectsWith(run))
+                    return false;
+            bool vertical = Math.Abs(p.X - q.X) < 0.5f;
+            run.Inflate(vertical ? _spacing / 2 : 0, vertical ? 0 : _spacing / 2);
             foreach (Connection other in others)
             {
                 if (other == connection || other.From == connection.From)
                     continue;
                 List<PointF> path = other.GetPath();
                 for (int i = 1; i < path.Count; i++)
-                    if (Math.Abs(path[i].X - path[i - 1].X) < 0.5f && Math.Abs(path[i].X - x) < _spacing / 2
-                        && Math.Min(path[i].Y, path[i - 1].Y) <= bottom + _spacing / 2 && Math.Max(path[i].Y, path[i - 1].Y) >= top - _spacing / 2)
+                    if ((Math.Abs(path[i].X - path[i - 1].X) < 0.5f) == vertical
+                        && RectangleF.FromLTRB(Math.Min(path[i].X, path[i - 1].X), Math.Min(path[i].Y, path[i - 1].Y), Math.Max(path[i].X, path[i - 1].X) + 0.1f, Math.Max(path[i].Y, path[i - 1].Y) + 0.1f).IntersectsWith(run))
                         return false;
             }
             return true;

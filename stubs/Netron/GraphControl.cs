@@ -7,6 +7,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
+using Netron.GraphLib.BasicShapes;
 
 namespace Netron.GraphLib.UI
 {
@@ -282,12 +283,25 @@ namespace Netron.GraphLib.UI
             base.OnMouseDoubleClick(e);
         }
 
-        /// <summary>Offers path commands for a connection, or "Show in GTKWave" for a port.</summary>
+        /// <summary>
+        /// Offers path commands for a connection, "Show in GTKWave" for a port, or, on the empty
+        /// canvas when AllowAddShape is set, a new label or node at that place.
+        /// </summary>
         private void ShowContextMenu(Point location)
         {
             PointF p = ToDiagram(location);
             Connection connection = Connections.LastOrDefault(c => c.Hit(p));
             Shape shape = connection == null ? ShapeAt(p) : null;
+            if (connection == null && shape == null && AllowAddShape)
+            {
+                _menu?.Dispose();
+                _menu = new ContextMenuStrip();
+                _menu.Items.Add("Add text label", null, (s, a) => AddAt(new TextLabel { Text = "Label" }, p));
+                _menu.Items.Add("Add basic node", null, (s, a) => AddAt(new BasicNode { Text = "Node" }, p));
+                _menu.Items.Add("Add simple node", null, (s, a) => AddAt(new SimpleNode { Text = "Node" }, p));
+                _menu.Show(this, location);
+                return;
+            }
             if (connection == null && (shape == null || shape.Connectors.Count == 0))
             {
                 return;
@@ -307,6 +321,13 @@ namespace Netron.GraphLib.UI
                     (s, a) => OnShowGTKwave?.Invoke(shape, EventArgs.Empty));
             }
             _menu.Show(this, location);
+        }
+
+        private void AddAt(Shape shape, PointF p)
+        {
+            shape.X = p.X;
+            shape.Y = p.Y;
+            AddShape(shape);
         }
 
         private PointF ToDiagram(Point p)

@@ -32,7 +32,7 @@ namespace Netron.GraphLib
         private Color _shapeColor = Color.White;
         private Color _textColor = Color.Black;
 
-        public string Name { get; set; }
+        public string Name { get; set; } = string.Empty;
         public float X { get { return _x; } set { _x = value; Changed(); } }
         public float Y { get { return _y; } set { _y = value; Changed(); } }
         public float Width { get { return _width; } set { _width = value; Changed(); } }

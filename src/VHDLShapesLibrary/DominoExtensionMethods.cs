@@ -14,6 +14,7 @@ namespace VHDLShapesLibrary
     /// </summary>
     public class DominoExtensionMethods
     {
+        private const int Tries = 100;
         private float _spacing = 10;
         private float _offset = 20;
 
@@ -84,17 +85,19 @@ namespace VHDLShapesLibrary
                 }
             }
 
+            // Each search gives up after Tries steps and takes the last place tried, so a wire
+            // that no free place exists for still gets a path.
             float x1 = start.X + _offset + shift, x2 = end.X - _offset;
-            while (!IsFree(connection, control, start, new PointF(x1, start.Y), others) || !IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, start.Y + _spacing), others))
+            for (int i = 0; i < Tries && (!IsFree(connection, control, start, new PointF(x1, start.Y), others) || !IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, start.Y + _spacing), others)); i++)
                 x1 += _spacing;
-            while (!IsFree(connection, control, new PointF(x2, end.Y), end, others) || !IsFree(connection, control, new PointF(x2, end.Y), new PointF(x2, end.Y + _spacing), others))
+            for (int i = 0; i < Tries && (!IsFree(connection, control, new PointF(x2, end.Y), end, others) || !IsFree(connection, control, new PointF(x2, end.Y), new PointF(x2, end.Y + _spacing), others)); i++)
                 x2 -= _spacing;
             float lane = Math.Max(start.Y, end.Y);
             foreach (Shape shape in control.Shapes)
                 if (shape is VHDLEntity && shape.X <= Math.Max(x1, x2) && shape.X + shape.Width >= Math.Min(x1, x2))
                     lane = Math.Max(lane, shape.Y + shape.Height);
             lane += _spacing;
-            while (!IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, lane), others) || !IsFree(connection, control, new PointF(x1, lane), new PointF(x2, lane), others) || !IsFree(connection, control, new PointF(x2, lane), new PointF(x2, end.Y), others))
+            for (int i = 0; i < Tries && (!IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, lane), others) || !IsFree(connection, control, new PointF(x1, lane), new PointF(x2, lane), others) || !IsFree(connection, control, new PointF(x2, lane), new PointF(x2, end.Y), others)); i++)
                 lane += _spacing;
             connection.AddConnectionPoint(new PointF(x1, start.Y));
             connection.AddConnectionPoint(new PointF(x1, lane));

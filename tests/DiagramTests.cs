@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Netron.GraphLib;
+using Netron.GraphLib.BasicShapes;
+using VHDLShapesLibrary;
+using VHDLVisualizerClient;
+using VisualizationClient;
+using Xunit;
+
+namespace VHDLVisualizer.Tests
+{
+    public class DiagramTests
+    {
+        const string FanOut = @"
+entity fan is port (a, b : in bit; y, z : out bit); end fan;
+architecture struct of fan is
+  component and2 port (a, b : in bit; y : out bit); end component;
+begin
+  u1 : and2 port map (a, b, y);
+  u2 : and2 port map (b, a, z);
+end struct;";
+
+        static List<PointF> Path(Connection connection)
+        {
+            return connection.GetPath();
+        }
+
+        [Fact]
+        public void CreateDesignDrawsPortsBlocksWiresAndKeepsSignalsApart()
+        {
+            Design top = Fixtures.Find(Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top)), "top(struct)");
+            var control = top.VhdlProject.graphControl;
+
+            Assert.Equal(new[] { "u1", "u2" }, control.Shapes.OfType<VHDLEntity>().Select(e => e.InstanceName));
+            Assert.Equal(4 + 6, control.Shapes.OfType<VHDLPort>().Count());
+            Assert.Equal("s", ((VHDLPort)control.GetSignals().Single()).PortName);
+            Assert.Equal(5, control.Connections.Count);
+            Assert.Equal(" u1.a and u1.b ", Fixtures.Port(top, "u1", "y").GetValue(-1));
+            Assert.True(top.Architecture.IsStructure);
+            Assert.Equal("work.top", top.Architecture.EntityFullName);
+        }
+
+        [Fact]
+        public void DoubleClickOnABlockRaisesItsProjectsEvent()
+        {
+            Design top = Fixtures.Find(Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top)), "top(struct)");
+            object sender = null;
+            top.VhdlProject.OnEntityDoubleClick += (s, e) => sender = s;
+            VHDLEntity u2 = top.VhdlProject.graphControl.Shapes.OfType<VHDLEntity>().Last();
+
+            u2.OnDoubleClick(new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+
+            Assert.Same(u2, sender);
+            Assert.Equal(u2.GetFullArchitectureName(), Fixtures.Find(Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate)), "and2(rtl)").Architecture.FullName);
+        }
+
+        [Fact]
+        public void OptimalizeRoutesRightAnglesInOwnChannelsAndMarksBranches()
+        {
+            Design fan = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, FanOut))[1];
+            var control = fan.VhdlProject.graphControl;
+            DominoExtensionMethods dem = new DominoExtensionMethods();
+
+            dem.optimalize(control);
+
+            List<Tuple<Connection, float, float, float>> verticals = new List<Tuple<Connection, float, float, float>>();
+            foreach (Connection connection in control.Connections)
+            {
+                List<PointF> path = Path(connection);
+                for (int i = 1; i < path.Count; i++)
+                {
+                    Assert.True(path[i].X == path[i - 1].X || path[i].Y == path[i - 1].Y);
+                    if (path[i].X == path[i - 1].X && path[i].Y != path[i - 1].Y)
+                        verticals.Add(Tuple.Create(connection, path[i].X, Math.Min(path[i].Y, path[i - 1].Y), Math.Max(path[i].Y, path[i - 1].Y)));
+                }
+            }
+            foreach (var v in verticals)
+                Assert.DoesNotContain(verticals, w => w.Item1.From != v.Item1.From && w.Item2 == v.Item2 && w.Item3 < v.Item4 && v.Item3 < w.Item4);
+            // a and b each feed both blocks, so each pair of wires parts somewhere.
+            Assert.Equal(2, control.Connections.Count(c => c.BranchPoints.Count > 0));
+        }
+
+        [Fact]
+        public void SettingsChangeTheNextRouting()
+        {
+            var control = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, FanOut))[1].VhdlProject.graphControl;
+            DominoExtensionMethods dem = new DominoExtensionMethods();
+            dem.optimalize(control);
+            float before = control.Connections[0].GetIntersectionPoints()[0].X;
+
+            dem.Offset += 15;
+            dem.optimalize(control);
+
+            Assert.Equal(before + 15, control.Connections[0].GetIntersectionPoints()[0].X);
+        }
+
+        [Fact]
+        public void UpdateXmlKeepsMovedBlocksAndLabelsForTheNextOpen()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top).Save(file);
+            HDLProject project = new HDLProject();
+            project.Open(ProjectType.XMLVHDL, file);
+            project.Designs.AddRange(Fixtures.Open(project.XHDLProject));
+            var control = project.Designs[1].VhdlProject.graphControl;
+            control.Shapes.OfType<VHDLEntity>().First().Move(30, 40);
+            new DominoExtensionMethods().optimalize(control);
+            TextLabel label = new TextLabel();
+            control.AddShape(label);
+            label.Text = "note";
+            label.X = 300;
+            label.TextColor = Color.Red;
+            label.Font = new Font(label.Font.FontFamily, 14f, FontStyle.Bold);
+
+            project.UpdateXML();
+            var reopened = Fixtures.Open(project.XHDLProject)[1].VhdlProject.graphControl;
+
+            Assert.Equal(150 + 30, reopened.Shapes.OfType<VHDLEntity>().First().X);
+            Assert.Equal(control.Connections.Select(c => c.GetIntersectionPoints().Count), reopened.Connections.Select(c => c.GetIntersectionPoints().Count));
+            TextLabel back = reopened.Shapes.OfType<TextLabel>().Single();
+            Assert.Equal(new object[] { "note", 300f, Color.Red.ToArgb(), 14f, true }, new object[] { back.Text, back.X, back.TextColor.ToArgb(), back.Font.Size, back.Font.Bold });
+        }
+
+        [Fact]
+        public void ExportWritesTheDiagramOrTheSelectionAsJpeg()
+        {
+            var control = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top))[1].VhdlProject.graphControl;
+            string whole = System.IO.Path.GetTempFileName(), selected = System.IO.Path.GetTempFileName();
+            control.SaveImage(whole, true);
+            control.SelectedShapes.Add(control.Shapes.OfType<VHDLEntity>().First());
+            control.DSaveImage(selected, true);
+
+            using (Image a = Image.FromFile(whole), b = Image.FromFile(selected))
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg.Guid, a.RawFormat.Guid);
+                Assert.True(b.Width < a.Width && b.Height < a.Height);
+            }
+        }
+    }
+}

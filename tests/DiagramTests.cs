@@ -127,6 +127,29 @@ end struct;";
         }
 
         [Fact]
+        public void HDLProjectCompilesVerilogSourcesAndWritesTheLayoutBack()
+        {
+            string gate = System.IO.Path.GetTempFileName() + ".v", top = System.IO.Path.GetTempFileName() + ".v";
+            File.WriteAllText(gate, "module gate(input a, output y);\n  assign y = ~a;\nendmodule");
+            File.WriteAllText(top, "module top(input a, output y);\n  wire s;\n  gate u1 (a, s);\n  gate u2 (s, y);\nendmodule");
+            HDLProject project = new HDLProject();
+            project.Open(ProjectType.Verilog, gate);
+            project.AddVerilogSource(top);
+            XDocument xdoc = project.Compile();
+            project.Designs.AddRange(Fixtures.Open(xdoc));
+            VerilogModule u2 = project.Designs[1].VerilogProject.graphControl.Shapes.OfType<VerilogModule>().Last();
+            u2.Move(10, 20);
+
+            project.UpdateXML();
+
+            XElement moved = project.XHDLProject.Descendants("EntityInstance").Last();
+            Assert.Equal(new[] { u2.X.ToString(), u2.Y.ToString() }, new[] { moved.Attribute("x").Value, moved.Attribute("y").Value });
+            Assert.Equal(new[] { gate, top }, project.GetVerilogFilesNames());
+            Assert.True(project.DeleteVerilogSource(top));
+            Assert.Equal(new[] { gate }, project.GetVerilogFilesNames());
+        }
+
+        [Fact]
         public void ExportWritesTheDiagramOrTheSelectionAsJpeg()
         {
             var control = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top))[1].VhdlProject.graphControl;

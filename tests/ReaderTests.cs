@@ -43,7 +43,7 @@ namespace VHDLVisualizer.Tests
             Assert.Equal(5, top.Descendants("VHDLConnection").Count());
             Assert.Contains(top.Descendants("VHDLConnection"), c => c.Element("PortFrom").Attribute("InstanceEntityName").Value == "u1" && c.Element("PortTo").Attribute("InstanceEntityName").Value == "u2");
             Assert.Equal(" '0' , '1' after 10 ns ", Value(Port(Architecture(xdoc, "test").Element("Signals"), "a"), -1));
-            Assert.Equal(XNode.DeepEquals(xdoc.Root, Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top, Fixtures.Testbench).Root), true);
+            Assert.True(XNode.DeepEquals(xdoc.Root, Fixtures.Vhdl(Fixtures.Gate, Fixtures.Top, Fixtures.Testbench).Root));
         }
 
         [Fact]

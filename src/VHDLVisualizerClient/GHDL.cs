@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace VHDLVisualizerClient
@@ -18,23 +17,6 @@ namespace VHDLVisualizerClient
             InitializeComponent();
             _parent = parent;
             Owner = parent;
-        }
-
-        /// <summary>
-        /// Centres the window over the main window each time it is shown, with the GHDL path
-        /// focused so Enter means OK.
-        /// </summary>
-        protected override void SetVisibleCore(bool value)
-        {
-            if (value && !Visible)
-            {
-                if (_parent != null)
-                {
-                    Location = new Point(_parent.Left + (_parent.Width - Width) / 2, _parent.Top + (_parent.Height - Height) / 2);
-                }
-                ActiveControl = textBox1;
-            }
-            base.SetVisibleCore(value);
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace VHDLVisualizerClient
@@ -13,12 +12,6 @@ namespace VHDLVisualizerClient
     {
         private frmVVSVisualizer _parent;
 
-        /// <summary>
-        /// The text textBox1 had when the window was shown. Cancel, Esc and the window's X put it
-        /// back, so only OK and Enter apply a typed value.
-        /// </summary>
-        private string _original = "";
-
         public InputMB(frmVVSVisualizer parent)
         {
             InitializeComponent();
@@ -28,55 +21,44 @@ namespace VHDLVisualizerClient
         }
 
         /// <summary>
-        /// Centres the window over the main window and selects the value each time it is shown.
-        /// Show is called again while it is already visible, which changes nothing.
+        /// Each showing starts with the value box focused, so a value can be typed at once.
         /// </summary>
-        protected override void SetVisibleCore(bool value)
+        protected override void OnVisibleChanged(EventArgs e)
         {
-            if (value && !Visible)
-            {
-                if (_parent != null)
-                {
-                    Location = new Point(_parent.Left + (_parent.Width - Width) / 2, _parent.Top + (_parent.Height - Height) / 2);
-                }
-                _original = textBox1.Text;
-                textBox1.SelectAll();
-                ActiveControl = textBox1;
-            }
-            base.SetVisibleCore(value);
+            base.OnVisibleChanged(e);
+            if (Visible) ActiveControl = textBox1;
         }
 
         /// <summary>
         /// Hides the window and hands the value to the main window. When the window is already
         /// hidden nothing happens, so one showing gives exactly one PostDoubleClick.
         /// </summary>
-        private void Finish(bool accept)
+        private void Finish()
         {
             if (!Visible) return;
-            if (!accept) textBox1.Text = _original;
             Hide();
             if (_parent != null) _parent.PostDoubleClick(textBox1.Text);
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            Finish(true);
+            Finish();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            Finish(false);
+            Finish();
         }
 
         /// <summary>
-        /// The window's X counts as Cancel. The window is only hidden, so it can be shown again.
+        /// The window is only hidden, so it can be shown again.
         /// </summary>
         private void InputMB_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (e.CloseReason == CloseReason.UserClosing)
             {
                 e.Cancel = true;
-                Finish(false);
+                Finish();
             }
         }
     }

@@ -10,8 +10,6 @@ namespace VHDLVisualizerClient
     /// </summary>
     public partial class Wave : Form
     {
-        private const int WS_EX_NOACTIVATE = 0x08000000;
-
         private string _name = "";
         private string _t0 = "";
         private string _v0 = "";
@@ -77,38 +75,6 @@ namespace VHDLVisualizerClient
         protected override bool ShowWithoutActivation
         {
             get { return true; }
-        }
-
-        /// <summary>
-        /// A TopMost window is activated when shown even with ShowWithoutActivation, so the
-        /// window is also marked as never activated.
-        /// </summary>
-        protected override CreateParams CreateParams
-        {
-            get
-            {
-                CreateParams cp = base.CreateParams;
-                cp.ExStyle |= WS_EX_NOACTIVATE;
-                return cp;
-            }
-        }
-
-        /// <summary>
-        /// Mono ignores ShowWithoutActivation and focuses every form it shows, so the window that
-        /// had the focus before gets it back.
-        /// </summary>
-        protected override void SetVisibleCore(bool value)
-        {
-            Form previous = null;
-            if (value && !Visible)
-            {
-                foreach (Form form in Application.OpenForms)
-                {
-                    if (form != this && form.ContainsFocus) previous = form;
-                }
-            }
-            base.SetVisibleCore(value);
-            if (previous != null && !previous.ContainsFocus) previous.Focus();
         }
 
         /// <summary>

@@ -25,11 +25,6 @@ begin
   u2 : and2 port map (b, a, z);
 end struct;";
 
-        static List<PointF> Path(Connection connection)
-        {
-            return connection.GetPath();
-        }
-
         [Fact]
         public void CreateDesignDrawsPortsBlocksWiresAndKeepsSignalsApart()
         {
@@ -71,7 +66,7 @@ end struct;";
             List<Tuple<Connection, float, float, float>> verticals = new List<Tuple<Connection, float, float, float>>();
             foreach (Connection connection in control.Connections)
             {
-                List<PointF> path = Path(connection);
+                List<PointF> path = connection.GetPath();
                 for (int i = 1; i < path.Count; i++)
                 {
                     Assert.True(path[i].X == path[i - 1].X || path[i].Y == path[i - 1].Y);

@@ -169,7 +169,7 @@ namespace VHDLVisualizer.Tests
             string source = Path.GetTempFileName() + ".vhd";
             File.WriteAllText(source, Fixtures.Gate + Fixtures.Top);
             Control<OpenFileDialog>("openFileDialog1").FileName = source;
-            typeof(frmVVSVisualizer).GetField("ghdlpath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_form, root + "/tools/bin\\ghdl.exe");
+            Fixtures.SetField(_form, "ghdlpath", root + "/tools/bin\\ghdl.exe");
             Show(1);
             Control<TabControl>("tabControl1").SelectedTab = Control<TabPage>("tabPage4");
             foreach (string input in new[] { "a", "b" })
@@ -192,8 +192,8 @@ namespace VHDLVisualizer.Tests
             File.WriteAllText(dir + "gtkwave.exe", "#!/bin/sh\necho \"$@\" > " + dir + "args\n");
             System.Diagnostics.Process.Start("chmod", "+x " + dir + "gtkwave.exe").WaitForExit();
             Show(2);
-            typeof(frmVVSVisualizer).GetField("ghdlpath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_form, dir + "ghdl.exe");
-            typeof(frmVVSVisualizer).GetField("gtkwavepath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(_form, dir + "gtkwave.exe");
+            Fixtures.SetField(_form, "ghdlpath", dir + "ghdl.exe");
+            Fixtures.SetField(_form, "gtkwavepath", dir + "gtkwave.exe");
 
             Control<ToolStripMenuItem>("gTKWaveToolStripMenuItem").PerformClick();
             for (int i = 0; i < 50 && !File.Exists(dir + "args"); i++)

@@ -57,6 +57,16 @@ namespace VHDLVisualizer.Tests
         }
 
         [Fact]
+        public void BrokenExpressionsAreSyntaxErrorsAtTheirToken()
+        {
+            foreach (var broken in new[] { Tuple.Create("a and ;", 13), Tuple.Create("(a and b;", 15), Tuple.Create("and b;", 7) })
+            {
+                RecognitionException e = Assert.Throws<RecognitionException>(() => Fixtures.Vhdl("entity e is port (a, b : in bit; y : out bit); end e;\narchitecture rtl of e is begin\n  y <= " + broken.Item1 + "\nend rtl;"));
+                Assert.Equal(new[] { 3, broken.Item2 }, new[] { e.Line, e.CharPositionInLine });
+            }
+        }
+
+        [Fact]
         public void AnInstanceOfAnEntityInNoLibraryEndsInNullReference()
         {
             Assert.Throws<NullReferenceException>(() => Fixtures.Vhdl(Fixtures.Top));

@@ -50,6 +50,13 @@ namespace VHDL2XML
             "after when else transport inertial reject guarded unaffected to downto range").Split(' '));
 
         /// <summary>
+        /// Binary operators; an expression neither begins nor ends with one. "not", "abs", "+" and
+        /// "-" may begin it but not end it either.
+        /// </summary>
+        private static readonly HashSet<string> BinaryOperators = new HashSet<string>((
+            "and or nand nor xor xnor mod rem sll srl sla sra rol ror = /= < <= > >= & * / **").Split(' '));
+
+        /// <summary>
         /// Reserved words that start a declaration, to find the declarative part of a generate.
         /// </summary>
         private static readonly HashSet<string> DeclarationKeywords = new HashSet<string>((
@@ -727,7 +734,8 @@ namespace VHDL2XML
         /// <summary>
         /// The tokens of an expression or waveform up to a ')' or one of stops at depth 0, or up to
         /// ';', ':', ':=', a reserved word no expression has or a name right after an operand (a
-        /// missing ';'), so that the caller's Expect reports an error at the right token.
+        /// missing ';'), so that the caller's Expect reports an error at the right token. Parentheses
+        /// left open, a binary operator first or an operator last are errors.
         /// </summary>
         private List<Token> CollectExpression(params string[] stops)
         {
@@ -748,6 +756,13 @@ namespace VHDL2XML
             }
             if (tokens.Count == 0)
                 throw Expected("expression");
+            if (BinaryOperators.Contains(tokens[0].Text))
+                throw Error(tokens[0], "expected expression but found '" + tokens[0].Text + "'");
+            if (depth > 0)
+                throw Expected("')'");
+            string end = tokens[tokens.Count - 1].Text;
+            if (BinaryOperators.Contains(end) || end == "not" || end == "abs" || end == "+" || end == "-")
+                throw Expected("operand");
             return tokens;
         }
 

@@ -54,30 +54,55 @@ end struct;";
             Assert.Equal(u2.GetFullArchitectureName(), Fixtures.Find(Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate)), "and2(rtl)").Architecture.FullName);
         }
 
-        [Fact]
-        public void OptimalizeRoutesRightAnglesInOwnChannelsAndMarksBranches()
+        const string Adder = @"
+entity fa is port (a, b, ci : in bit; s, co : out bit); end fa;
+architecture rtl of fa is begin s <= a xor b xor ci; co <= (a and b) or (ci and (a xor b)); end rtl;
+entity add4 is port (a0, a1, a2, a3, b0, b1, b2, b3, cin : in bit; s0, s1, s2, s3, cout : out bit); end add4;
+architecture ripple of add4 is
+  component fa port (a, b, ci : in bit; s, co : out bit); end component;
+  signal c1, c2, c3 : bit;
+begin
+  f0 : fa port map (a0, b0, cin, s0, c1);
+  f1 : fa port map (a1, b1, c1, s1, c2);
+  f2 : fa port map (a2, b2, c2, s2, c3);
+  f3 : fa port map (a3, b3, c3, s3, cout);
+end ripple;";
+
+        static RectangleF Run(PointF p, PointF q)
         {
-            Design fan = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, FanOut))[1];
-            var control = fan.VhdlProject.graphControl;
-            DominoExtensionMethods dem = new DominoExtensionMethods();
+            return RectangleF.FromLTRB(Math.Min(p.X, q.X), Math.Min(p.Y, q.Y), Math.Max(p.X, q.X), Math.Max(p.Y, q.Y));
+        }
 
-            dem.optimalize(control);
-
-            List<Tuple<Connection, float, float, float>> verticals = new List<Tuple<Connection, float, float, float>>();
-            foreach (Connection connection in control.Connections)
+        [Fact]
+        public void OptimalizeRoutesRightAnglesAroundBlocksApartFromOtherWiresAndMarksBranches()
+        {
+            var fan = Fixtures.Open(Fixtures.Vhdl(Fixtures.Gate, FanOut))[1].VhdlProject.graphControl;
+            foreach (var control in new[] { fan, Fixtures.Open(Fixtures.Vhdl(Adder))[1].VhdlProject.graphControl })
             {
-                List<PointF> path = connection.GetPath();
-                for (int i = 1; i < path.Count; i++)
+                new DominoExtensionMethods().optimalize(control);
+
+                foreach (Connection connection in control.Connections)
                 {
-                    Assert.True(path[i].X == path[i - 1].X || path[i].Y == path[i - 1].Y);
-                    if (path[i].X == path[i - 1].X && path[i].Y != path[i - 1].Y)
-                        verticals.Add(Tuple.Create(connection, path[i].X, Math.Min(path[i].Y, path[i - 1].Y), Math.Max(path[i].Y, path[i - 1].Y)));
+                    List<PointF> path = connection.GetPath();
+                    for (int i = 1; i < path.Count; i++)
+                    {
+                        RectangleF run = Run(path[i - 1], path[i]);
+                        Assert.True(run.Width == 0 || run.Height == 0);
+                        Assert.DoesNotContain(control.Shapes.OfType<VHDLEntity>(), block => block.Rectangle.IntersectsWith(run));
+                        foreach (Connection other in control.Connections.Where(c => c.From != connection.From))
+                        {
+                            List<PointF> otherPath = other.GetPath();
+                            for (int j = 1; j < otherPath.Count; j++)
+                            {
+                                RectangleF common = RectangleF.Intersect(run, Run(otherPath[j - 1], otherPath[j]));
+                                Assert.False(common != RectangleF.Empty && common.Width + common.Height > 1, "over each other: " + run + " " + common);
+                            }
+                        }
+                    }
                 }
             }
-            foreach (var v in verticals)
-                Assert.DoesNotContain(verticals, w => w.Item1.From != v.Item1.From && w.Item2 == v.Item2 && w.Item3 < v.Item4 && v.Item3 < w.Item4);
-            // a and b each feed both blocks, so each pair of wires parts somewhere.
-            Assert.Equal(2, control.Connections.Count(c => c.BranchPoints.Count > 0));
+            // a and b of the fan-out each feed both blocks, so each pair of wires parts somewhere.
+            Assert.Equal(2, fan.Connections.Count(c => c.BranchPoints.Count > 0));
         }
 
         [Fact]
@@ -103,6 +128,7 @@ end struct;";
             project.Open(ProjectType.XMLVHDL, file);
             project.Designs.AddRange(Fixtures.Open(project.XHDLProject));
             var control = project.Designs[1].VhdlProject.graphControl;
+            float x = control.Shapes.OfType<VHDLEntity>().First().X;
             control.Shapes.OfType<VHDLEntity>().First().Move(30, 40);
             new DominoExtensionMethods().optimalize(control);
             TextLabel label = new TextLabel();
@@ -115,7 +141,7 @@ end struct;";
             project.UpdateXML();
             var reopened = Fixtures.Open(project.XHDLProject)[1].VhdlProject.graphControl;
 
-            Assert.Equal(150 + 30, reopened.Shapes.OfType<VHDLEntity>().First().X);
+            Assert.Equal(x + 30, reopened.Shapes.OfType<VHDLEntity>().First().X);
             Assert.Equal(control.Connections.Select(c => c.GetIntersectionPoints().Count), reopened.Connections.Select(c => c.GetIntersectionPoints().Count));
             TextLabel back = reopened.Shapes.OfType<TextLabel>().Single();
             Assert.Equal(new object[] { "note", 300f, Color.Red.ToArgb(), 14f, true }, new object[] { back.Text, back.X, back.TextColor.ToArgb(), back.Font.Size, back.Font.Bold });

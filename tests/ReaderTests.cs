@@ -67,6 +67,26 @@ namespace VHDLVisualizer.Tests
         }
 
         [Fact]
+        public void InstancesThatFeedEachOtherOpenInColumnsByTheirFirstWire()
+        {
+            XElement sr = Architecture(Fixtures.Vhdl(Fixtures.Gate.Replace("and", "nor"), @"
+entity sr is port (s, r : in bit; q, qn : out bit); end sr;
+architecture struct of sr is
+  component nor2 port (a, b : in bit; y : out bit); end component;
+  signal t1, t2 : bit;
+begin
+  n1 : nor2 port map (a => r, b => t2, y => t1);
+  n2 : nor2 port map (a => s, b => t1, y => t2);
+  q <= t1;
+  qn <= t2;
+end struct;"), "struct");
+
+            int[] x = sr.Descendants("EntityInstance").Select(i => (int)i.Attribute("x")).ToArray();
+            Assert.True(x[0] < x[1]);
+            Assert.Equal(6, sr.Descendants("VHDLConnection").Count());
+        }
+
+        [Fact]
         public void AnInstanceOfAnEntityInNoLibraryEndsInNullReference()
         {
             Assert.Throws<NullReferenceException>(() => Fixtures.Vhdl(Fixtures.Top));

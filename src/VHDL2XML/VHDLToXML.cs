@@ -264,7 +264,7 @@ namespace VHDL2XML
 
         /// <summary>
         /// The wires of an architecture as {from instance, from port, to instance, to port}: from
-        /// each driver of a port or signal to each port that reads it.
+        /// each driver of a port or signal to each port that reads it or is assigned just its name.
         /// </summary>
         private List<string[]> Wires(ArchitectureUnit architecture)
         {
@@ -290,12 +290,32 @@ namespace VHDL2XML
                             if (association.Key.Mode == "in" || association.Key.Mode == "inout")
                                 readers.Add(new string[] { instance.Name, association.Key.Name });
                         }
+                // An own port assigned just the net's name reads it: "q <= t1;".
+                foreach (AssignmentItem assignment in architecture.Assignments)
+                    if (assignment.Index == -1 && assignment.Value == " " + net + " " && entity.Ports.Any(p => p.Name == assignment.Target && p.Mode != "in"))
+                        readers.Add(new string[] { "", assignment.Target });
                 foreach (string[] from in drivers)
                     foreach (string[] to in readers)
                         if ((from[0] != to[0] || from[1] != to[1]) && !wires.Any(w => w[0] == to[0] && w[1] == to[1] && w[2] == from[0] && w[3] == from[1]))
                             wires.Add(new string[] { from[0], from[1], to[0], to[1] });
             }
             return wires;
+        }
+
+        /// <summary>
+        /// True when the instance "to" is "from" or is reached from it over the wires.
+        /// </summary>
+        private static bool Reaches(List<string[]> wires, string from, string to)
+        {
+            HashSet<string> reached = new HashSet<string> { from };
+            for (int count = 0; count != reached.Count; )
+            {
+                count = reached.Count;
+                foreach (string[] wire in wires)
+                    if (reached.Contains(wire[0]))
+                        reached.Add(wire[2]);
+            }
+            return reached.Contains(to);
         }
 
         /// <summary>
@@ -312,13 +332,38 @@ namespace VHDL2XML
                 Dictionary<string, int> level = new Dictionary<string, int>();
                 foreach (InstanceItem instance in architecture.Instances)
                     level[instance.Name] = 0;
-                List<string[]> wires = Wires(architecture);
-                // Each pass moves a driven instance one column past its driver; a loop of
-                // instances stops growing after as many passes as there are instances.
+                // A wire between instances that closes a loop (its driver is reached from the block
+                // it feeds over the wires kept before it) moves nothing, so the kept wires form no
+                // loop. Each pass moves a driven instance one column past its driver; the columns
+                // stop growing after as many passes as there are instances.
+                List<string[]> wires = new List<string[]>();
+                foreach (string[] wire in Wires(architecture))
+                    if (wire[0] != "" && wire[2] != "" && !Reaches(wires, wire[2], wire[0]))
+                        wires.Add(wire);
                 for (int pass = 0; pass < architecture.Instances.Count; pass++)
                     foreach (string[] wire in wires)
-                        if (wire[0] != "" && wire[2] != "" && wire[0] != wire[2])
-                            level[wire[2]] = Math.Max(level[wire[2]], level[wire[0]] + 1);
+                        level[wire[2]] = Math.Max(level[wire[2]], level[wire[0]] + 1);
+
+                // Gap g lies before column g (the last one before the outputs) and holds a channel
+                // for each port whose wires leave into it and for each port whose wire enters from
+                // another gap. Between the port ends it is 40 wide and 10 more a channel, at least
+                // 45 before the first column, 90 between columns and 95 before the outputs.
+                EntityUnit entity = EntityOf(architecture);
+                int columns = level.Count == 0 ? 0 : level.Values.Max() + 1;
+                int[] channels = new int[columns + 1];
+                HashSet<string> counted = new HashSet<string>();
+                foreach (string[] wire in Wires(architecture))
+                {
+                    int from = wire[0] == "" ? (entity.Ports.First(p => p.Name == wire[1]).Mode == "in" ? 0 : columns) : level[wire[0]] + 1;
+                    int to = wire[2] == "" ? columns : level[wire[2]];
+                    if (counted.Add(wire[0] + "." + wire[1]))
+                        channels[from]++;
+                    if (to != from && counted.Add(wire[2] + "." + wire[3] + " in"))
+                        channels[to]++;
+                }
+                int[] columnX = new int[columns + 1];
+                for (int g = 0; g <= columns; g++)
+                    columnX[g] = (g == 0 ? 105 : columnX[g - 1] + 150) + Math.Max(g == 0 ? 45 : g == columns ? 95 : 90, 40 + 10 * channels[g]);
 
                 int right = 310;
                 int[] columnY = Enumerable.Repeat(60, architecture.Instances.Count + 1).ToArray();
@@ -328,7 +373,7 @@ namespace VHDL2XML
                     int inputs = associations.Count(a => a.Key.Mode == "in");
                     int height = Math.Max(Math.Max(inputs, associations.Count - inputs), 1) * 20 + 30;
                     int column = level[instance.Name];
-                    Rectangle block = new Rectangle(150 + column * 240, columnY[column], 140, height);
+                    Rectangle block = new Rectangle(columnX[column], columnY[column], 140, height);
                     columnY[column] += height + 40;
                     positions[instance.Name] = block;
                     int left = 0, rightSide = 0;
@@ -340,14 +385,13 @@ namespace VHDL2XML
                     }
                     right = Math.Max(right, block.Right);
                 }
-                EntityUnit entity = EntityOf(architecture);
                 int ownInputs = entity.Ports.Count(p => p.Mode == "in");
                 if (architecture.Instances.Count == 0)
                     positions[""] = new Rectangle(150, 60, 160, Math.Max(Math.Max(ownInputs, entity.Ports.Count - ownInputs), 1) * 30 + 30);
                 int inY = 60, outY = 60;
                 foreach (PortItem port in entity.Ports)
                 {
-                    positions["." + port.Name] = port.Mode == "in" ? new Rectangle(20, inY, 80, 16) : new Rectangle(right + 100, outY, 80, 16);
+                    positions["." + port.Name] = port.Mode == "in" ? new Rectangle(20, inY, 80, 16) : new Rectangle(right + 5 + Math.Max(95, 40 + 10 * channels[columns]), outY, 80, 16);
                     if (port.Mode == "in")
                         inY += 30;
                     else

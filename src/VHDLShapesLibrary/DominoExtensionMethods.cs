@@ -14,7 +14,6 @@ namespace VHDLShapesLibrary
     /// </summary>
     public class DominoExtensionMethods
     {
-        private const int Tries = 100;
         private float _spacing = 10;
         private float _offset = 20;
 
@@ -52,81 +51,144 @@ namespace VHDLShapesLibrary
         }
 
         /// <summary>
-        /// Replaces the bends of one wire. Its vertical run goes in the first channel, from shift
-        /// past the source's offset onwards, where neither it nor the horizontal runs to it meet a
-        /// block or another wire; a wire from the same port reuses that port's channel. When there
-        /// is no such channel (or the wire runs backwards) it goes down a channel after the
-        /// source, along a free lane below the blocks in its way and up a channel before the
-        /// target.
+        /// Replaces the bends of one wire. It leaves its source horizontally, runs vertically in a
+        /// channel from Offset (plus shift) past the source onwards and enters its target
+        /// horizontally; a wire from the same port first tries that port's channel. When no channel
+        /// reaches the target's row it runs from a channel beside the source along a lane (between,
+        /// above or below the blocks) to a channel beside the target. Every run keeps clear of the
+        /// blocks and of the runs of wires from other ports; when no such path exists, the first
+        /// path clear of the blocks is taken.
         /// </summary>
         public void DCreateConnectionPath(Connection connection, GraphControl control, float shift, List<Connection> others)
         {
             foreach (PointF point in connection.GetIntersectionPoints())
                 connection.RemoveConnectionPoint(point);
-            PointF start = connection.From.Point;
-            PointF end = connection.To.Point;
-            if (Math.Abs(start.Y - end.Y) < 0.5f && end.X > start.X && IsFree(connection, control, start, end, others))
-                return;
-
-            List<float> channels = new List<float>();
-            foreach (Connection other in others)
-                if (other != connection && other.From == connection.From && other.GetIntersectionPoints().Count > 0)
-                    channels.Add(other.GetIntersectionPoints()[0].X);
-            for (float x = start.X + _offset + shift; x <= end.X - _offset; x += _spacing)
-                channels.Add(x);
-            foreach (float x in channels)
-            {
-                PointF first = new PointF(x, start.Y), second = new PointF(x, end.Y);
-                if (x > start.X && x < end.X && IsFree(connection, control, start, first, others) && IsFree(connection, control, first, second, others) && IsFree(connection, control, second, end, others))
-                {
-                    connection.AddConnectionPoint(first);
-                    connection.AddConnectionPoint(second);
-                    return;
-                }
-            }
-
-            // Each search gives up after Tries steps and takes the last place tried, so a wire
-            // that no free place exists for still gets a path.
-            float x1 = start.X + _offset + shift, x2 = end.X - _offset;
-            for (int i = 0; i < Tries && (!IsFree(connection, control, start, new PointF(x1, start.Y), others) || !IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, start.Y + _spacing), others)); i++)
-                x1 += _spacing;
-            for (int i = 0; i < Tries && (!IsFree(connection, control, new PointF(x2, end.Y), end, others) || !IsFree(connection, control, new PointF(x2, end.Y), new PointF(x2, end.Y + _spacing), others)); i++)
-                x2 -= _spacing;
-            float lane = Math.Max(start.Y, end.Y);
-            foreach (Shape shape in control.Shapes)
-                if (shape is VHDLEntity && shape.X <= Math.Max(x1, x2) && shape.X + shape.Width >= Math.Min(x1, x2))
-                    lane = Math.Max(lane, shape.Y + shape.Height);
-            lane += _spacing;
-            for (int i = 0; i < Tries && (!IsFree(connection, control, new PointF(x1, start.Y), new PointF(x1, lane), others) || !IsFree(connection, control, new PointF(x1, lane), new PointF(x2, lane), others) || !IsFree(connection, control, new PointF(x2, lane), new PointF(x2, end.Y), others)); i++)
-                lane += _spacing;
-            connection.AddConnectionPoint(new PointF(x1, start.Y));
-            connection.AddConnectionPoint(new PointF(x1, lane));
-            connection.AddConnectionPoint(new PointF(x2, lane));
-            connection.AddConnectionPoint(new PointF(x2, end.Y));
+            List<PointF> bends = Route(connection, control, shift, others) ?? Route(connection, control, shift, null);
+            foreach (PointF point in bends ?? new List<PointF>())
+                connection.AddConnectionPoint(point);
         }
 
         /// <summary>
-        /// True when the straight run from p to q crosses no block and runs along no run of a
-        /// wire from another port closer than Spacing.
+        /// The bends of the shortest free path of the wire with at most four bends, or null; with
+        /// others null only the obstacles count. The lanes lie at most 80 above and 120 below the
+        /// ports and blocks, the channels at most 80 beside them, and none off the canvas.
         /// </summary>
-        private bool IsFree(Connection connection, GraphControl control, PointF p, PointF q, List<Connection> others)
+        private List<PointF> Route(Connection connection, GraphControl control, float shift, List<Connection> others)
         {
-            RectangleF run = RectangleF.FromLTRB(Math.Min(p.X, q.X), Math.Min(p.Y, q.Y), Math.Max(p.X, q.X), Math.Max(p.Y, q.Y));
+            PointF start = connection.From.Point;
+            PointF end = connection.To.Point;
+            float outward = Side(connection.From), inward = Side(connection.To);
+            List<RectangleF> obstacles = new List<RectangleF>(), runs = new List<RectangleF>();
+            RectangleF bounds = RectangleF.Empty;
             foreach (Shape shape in control.Shapes)
-                if (shape is VHDLEntity && RectangleF.FromLTRB(shape.X + 6, shape.Y, shape.X + shape.Width - 6, shape.Y + shape.Height).IntersectsWith(run))
-                    return false;
-            bool vertical = Math.Abs(p.X - q.X) < 0.5f;
-            run.Inflate(vertical ? _spacing / 2 : 0, vertical ? 0 : _spacing / 2);
-            foreach (Connection other in others)
             {
-                if (other == connection || other.From == connection.From)
-                    continue;
-                List<PointF> path = other.GetPath();
-                for (int i = 1; i < path.Count; i++)
-                    if ((Math.Abs(path[i].X - path[i - 1].X) < 0.5f) == vertical
-                        && RectangleF.FromLTRB(Math.Min(path[i].X, path[i - 1].X), Math.Min(path[i].Y, path[i - 1].Y), Math.Max(path[i].X, path[i - 1].X) + 0.1f, Math.Max(path[i].Y, path[i - 1].Y) + 0.1f).IntersectsWith(run))
-                        return false;
+                if (shape is VHDLEntity)
+                    obstacles.Add(RectangleF.Inflate(shape.Rectangle, 5, 5));
+                else if (shape is VHDLPort && shape != connection.From.Parent && shape != connection.To.Parent)
+                    obstacles.Add(((VHDLPort)shape).ParentShape == null ? shape.Rectangle : RectangleF.Inflate(shape.Rectangle, 4, 4));
+                if (shape is VHDLPort || shape is VHDLEntity)
+                    bounds = bounds.IsEmpty ? shape.Rectangle : RectangleF.Union(bounds, shape.Rectangle);
+                // The stub of a port of another net, so that no run lies along it.
+                foreach (Connector connector in shape.Connectors)
+                    if (others != null && connector.Connections.Count > 0 && !connector.Connections.Exists(c => c.From == connection.From))
+                        runs.Add(Run(connector.Point, new PointF(connector.Point.X + Side(connector) * _offset, connector.Point.Y)));
             }
+            bounds = RectangleF.FromLTRB(Math.Max(bounds.Left - 80, 0), Math.Max(bounds.Top - 80, 0), bounds.Right + 80, bounds.Bottom + 120);
+            foreach (Connection other in others ?? new List<Connection>())
+                if (other.From != connection.From)
+                {
+                    List<PointF> path = other.GetPath();
+                    for (int i = 1; i < path.Count; i++)
+                        runs.Add(Run(path[i - 1], path[i]));
+                }
+            if (Math.Abs(start.Y - end.Y) < 0.5f && (end.X - start.X) * outward > 0 && (start.X - end.X) * inward > 0 && IsFree(obstacles, runs, start, end))
+                return new List<PointF>();
+
+            List<float> outs = Channels(obstacles, runs, start, outward, _offset + shift, bounds);
+            List<float> ins = Channels(obstacles, runs, end, inward, _offset, bounds);
+            foreach (Connection other in others ?? new List<Connection>())
+                if (other != connection && other.From == connection.From && other.GetIntersectionPoints().Count > 0)
+                {
+                    float shared = other.GetIntersectionPoints()[0].X;
+                    if ((shared - start.X) * outward > 0 && IsFree(obstacles, runs, start, new PointF(shared, start.Y)))
+                        outs.Insert(0, shared);
+                    break;
+                }
+
+            foreach (float x in outs)
+            {
+                PointF first = new PointF(x, start.Y), second = new PointF(x, end.Y);
+                if ((x - end.X) * inward >= _spacing / 2 && IsFree(obstacles, runs, first, second) && IsFree(obstacles, runs, second, end))
+                    return new List<PointF> { first, second };
+            }
+
+            List<float> lanes = new List<float>();
+            for (float y = (float)Math.Ceiling(bounds.Top / _spacing) * _spacing; y <= bounds.Bottom; y += _spacing)
+                if (Math.Abs(y - start.Y) >= 0.5f && Math.Abs(y - end.Y) >= 0.5f)
+                    lanes.Add(y);
+            lanes.Sort((a, b) => (Math.Abs(start.Y - a) + Math.Abs(a - end.Y)).CompareTo(Math.Abs(start.Y - b) + Math.Abs(b - end.Y)));
+            foreach (float lane in lanes)
+            {
+                List<float> downs = ins.FindAll(x2 => IsFree(obstacles, runs, new PointF(x2, lane), new PointF(x2, end.Y)));
+                foreach (float x1 in outs)
+                    if (downs.Count > 0 && IsFree(obstacles, runs, new PointF(x1, start.Y), new PointF(x1, lane)))
+                        foreach (float x2 in downs)
+                            if (Math.Abs(x1 - x2) >= 0.5f && IsFree(obstacles, runs, new PointF(x1, lane), new PointF(x2, lane)))
+                                return new List<PointF> { new PointF(x1, start.Y), new PointF(x1, lane), new PointF(x2, lane), new PointF(x2, end.Y) };
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The places for a vertical run beside a port, in the order tried: from offset (or as far
+        /// as the room before the next obstacle allows) outwards, then back towards the port, as
+        /// far as the run from the port is free.
+        /// </summary>
+        private List<float> Channels(List<RectangleF> obstacles, List<RectangleF> runs, PointF port, float direction, float offset, RectangleF bounds)
+        {
+            float room = direction > 0 ? bounds.Right - port.X : port.X - bounds.Left;
+            foreach (RectangleF obstacle in obstacles)
+                if (obstacle.Top < port.Y && port.Y < obstacle.Bottom && (direction > 0 ? obstacle.Left >= port.X : obstacle.Right <= port.X))
+                    room = Math.Min(room, direction > 0 ? obstacle.Left - port.X : port.X - obstacle.Right);
+            offset = Math.Min(offset, room - _spacing / 2);
+            List<float> channels = new List<float>();
+            for (float d = offset; d <= room - _spacing / 2 && IsFree(obstacles, runs, port, new PointF(port.X + direction * d, port.Y)); d += _spacing)
+                channels.Add(port.X + direction * d);
+            for (float d = offset - _spacing; d >= _spacing / 2; d -= _spacing)
+                if (IsFree(obstacles, runs, port, new PointF(port.X + direction * d, port.Y)))
+                    channels.Add(port.X + direction * d);
+            return channels;
+        }
+
+        /// <summary>
+        /// 1 when wires leave or enter the connector's port on its right side, -1 on its left.
+        /// </summary>
+        private static float Side(Connector connector)
+        {
+            return connector.Point.X >= connector.Parent.X + connector.Parent.Width / 2 ? 1 : -1;
+        }
+
+        private static RectangleF Run(PointF p, PointF q)
+        {
+            return RectangleF.FromLTRB(Math.Min(p.X, q.X), Math.Min(p.Y, q.Y), Math.Max(p.X, q.X), Math.Max(p.Y, q.Y));
+        }
+
+        /// <summary>
+        /// True when the straight run from p to q enters no obstacle (the blocks with the room up
+        /// to the ends of their port stubs, the blocks' ports with a little room and the own ports,
+        /// but the wire's two ports) and no other run lies along it closer than Spacing.
+        /// </summary>
+        private bool IsFree(List<RectangleF> obstacles, List<RectangleF> runs, PointF p, PointF q)
+        {
+            RectangleF run = Run(p, q);
+            foreach (RectangleF obstacle in obstacles)
+                if (obstacle.IntersectsWith(run))
+                    return false;
+            bool vertical = run.Width < 0.5f;
+            RectangleF near = RectangleF.Inflate(run, _spacing - 0.5f, _spacing - 0.5f);
+            foreach (RectangleF other in runs)
+                if ((other.Width < 0.5f) == vertical && (other.Width >= 0.5f || other.Height >= 0.5f) && near.IntersectsWith(other))
+                    return false;
             return true;
         }
 

@@ -72,6 +72,10 @@ b1010 $
             gs.GetValues(20000000);
             Assert.Equal(new[] { "1", "1", "1", "1010", "1" }, gs.Signals.Select(s => s.hodnota));
             Assert.Equal(new[] { "0 0", "20000000 1", "30000000 0" }, gs.GetSigValIn("c", 25000000));
+
+            // A dump loaded again replaces the one before.
+            gs.LoadVCD();
+            Assert.Equal(new[] { 5, 4 }, new[] { gs.Signals.Count, gs.Values.Count });
         }
 
         [Fact]

@@ -184,6 +184,24 @@ namespace VHDLVisualizer.Tests
         }
 
         [Fact]
+        public void TheGeneratedTestbenchLeavesAnInputOfAnotherTypeWithoutValueUnassigned()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + "/";
+            Directory.CreateDirectory(dir);
+            string top = Fixtures.Top.Replace("y : out bit); end top", "n : in integer; y : out bit); end top");
+            File.WriteAllText(dir + "top.vhd", Fixtures.Gate + top);
+            Fixtures.SetField(_form, "ghdlpath", dir + "ghdl.exe");
+            Fixtures.Call(_form, "openFromXML", Fixtures.Vhdl(Fixtures.Gate, top));
+            Control<ListBox>("listBox1").SelectedIndex = 1;
+
+            Fixtures.Call(_form, "createTB", true);
+
+            System.Diagnostics.Process ghdl = System.Diagnostics.Process.Start("ghdl", "-s " + dir + "top.vhd " + dir + "tmp.vhd");
+            ghdl.WaitForExit();
+            Assert.Equal(0, ghdl.ExitCode);
+        }
+
+        [Fact]
         public void GtkWaveGetsAScriptWithTheTestbenchSignals()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + "/";

@@ -57,7 +57,11 @@ namespace VHDLVisualizerClient
             return "\"" + escaped + "\"";
         }
 
-        public void Simulate(string[] files, string entity, string architecture, string worklib, string time)
+        /// <summary>
+        /// Starts GHDL and returns true; false when there is nothing to simulate or the process
+        /// could not be started, whose error is shown.
+        /// </summary>
+        public bool Simulate(string[] files, string entity, string architecture, string worklib, string time)
         {
             try
             {
@@ -67,7 +71,7 @@ namespace VHDLVisualizerClient
             }
             catch (Exception) { }
             if (entity == "")
-                return;
+                return false;
 
             string tmp = "";
             foreach (string s in files)
@@ -97,8 +101,10 @@ namespace VHDLVisualizerClient
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e.Message);
+                    MessageBox.Show(e.Message, "GHDL Report");
+                    return false;
                 }
+                return true;
         }
 
         public void InsertComment(string comment)
@@ -131,6 +137,9 @@ namespace VHDLVisualizerClient
                 return;
             }
             string content = tr.ReadToEnd().Replace("\r", "");
+            // A dump loaded before is replaced, not added to.
+            signaly.Clear();
+            values.Clear();
 
             riadky = content.Split('\n');
 

@@ -174,9 +174,9 @@ namespace VHDLVisualizerClient
                                 CAS = CAS.Substring(index + 5).Trim();
                                 // Times are normalised to nanoseconds, e.g. "5 us" gives 5000 and
                                 // "2 ps" gives 0.002. A unit not listed, including ns, leaves the
-                                // number as is. double.Parse uses the current culture and throws
-                                // on text it cannot read.
-                                time = double.Parse(CAS.Split(' ')[0]);
+                                // number as is. The number is read with a decimal point in every
+                                // culture; double.Parse throws on text it cannot read.
+                                time = double.Parse(CAS.Split(' ')[0], System.Globalization.CultureInfo.InvariantCulture);
 
                                 if (CAS.EndsWith("sec"))
                                     time *= 1000000000;

@@ -162,9 +162,9 @@ namespace VHDLVisualizerClient
 					else Zmen(s.port, s.val, ae);
 
 
-					// The pattern "[^a-z]*" can match the empty string, so it accepts every value;
-					// the real filters are the input flag, pin count and exact length.
-					if (s.index == -1 && s.vstupny && s.pincount > 1 && s.val.Trim() != "" && s.val.Trim().Length == s.pincount  && new Regex("[^a-z]*").IsMatch(s.val))
+					// Only a value made of bit characters is split into bits; one that still holds a
+					// name is not.
+					if (s.index == -1 && s.vstupny && s.pincount > 1 && s.val.Trim() != "" && s.val.Trim().Length == s.pincount  && new Regex("^[01zlhuxw-]*$", RegexOptions.IgnoreCase).IsMatch(s.val.Trim()))
 					{
 						for (int i = 0; i < s.pincount; i++)
 						{

@@ -251,9 +251,7 @@ namespace VHDLVisualizerClient
             if (visibleDesignIndex > -1 && visibleDesignIndex <= designs.Count - 1)
             {
                 decimal value = (decimal)(designs[visibleDesignIndex].VhdlProject.graphControl.Zoom * 100);
-                // The comparison is strict, so a zoom of exactly 10% or 300% is also rejected and
-                // reset to the spinner value.
-                if (value < numericUpDown1.Maximum && value > numericUpDown1.Minimum)
+                if (value <= numericUpDown1.Maximum && value >= numericUpDown1.Minimum)
                     numericUpDown1.Value = (decimal)(designs[visibleDesignIndex].VhdlProject.graphControl.Zoom * 100);
                 else
                     designs[visibleDesignIndex].VhdlProject.graphControl.Zoom = (float)numericUpDown1.Value / 100;
@@ -326,9 +324,9 @@ namespace VHDLVisualizerClient
 
                         foreach (Library library in libraries)
                         {
-                            // Library folders are searched only for *.vhdl here. Files ending in
-                            // .vhd inside a library are not read.
-                            string[] filePaths = Directory.GetFiles(library.Path, "*.vhdl");
+                            // Library folders are searched for the extensions the open dialog
+                            // accepts, *.vhdl and *.vhd.
+                            string[] filePaths = Directory.GetFiles(library.Path).Where(f => Path.GetExtension(f).ToLower() == ".vhdl" || Path.GetExtension(f).ToLower() == ".vhd").ToArray();
                             foreach (string file in filePaths)
                             {
                                 TextReader r = null;
@@ -465,7 +463,7 @@ namespace VHDLVisualizerClient
 
                         foreach (Library library in libraries)
                         {
-                            string[] filePaths = Directory.GetFiles(library.Path, "*.v");
+                            string[] filePaths = Directory.GetFiles(library.Path).Where(f => Path.GetExtension(f).ToLower() == ".v" || Path.GetExtension(f).ToLower() == ".vl").ToArray();
                             foreach (string file in filePaths)
                             {
                                 TextReader r = null;
@@ -1004,15 +1002,13 @@ namespace VHDLVisualizerClient
                             if (!(item is VHDLPort) && !(item is VHDLEntity))
                             {
                                 System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                                // The font is serialized with BinaryFormatter into a fixed
-                                // 450-byte buffer. The whole buffer, unused trailing bytes
-                                // included, is stored as comma-separated decimal bytes. A larger
-                                // serialized font would not fit in a MemoryStream built over a
-                                // fixed array.
-                                byte[] pole = new byte[450];
-                                System.IO.Stream stream = new System.IO.MemoryStream(pole);
+                                // The font is serialized with BinaryFormatter into a growing
+                                // MemoryStream, and its bytes are stored as comma-separated
+                                // decimals.
+                                System.IO.MemoryStream stream = new System.IO.MemoryStream();
                                 formatter.Serialize(stream, item.Font);
                                 stream.Close();
+                                byte[] pole = stream.ToArray();
                                 String font = "";
                                 for (int i = 0; i < pole.Length; i++)
                                 {
@@ -1185,10 +1181,10 @@ namespace VHDLVisualizerClient
                             if (!(item is VerilogPort) && !(item is VerilogModule))
                             {
                                 System.Runtime.Serialization.IFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                                byte[] pole = new byte[450];
-                                System.IO.Stream stream = new System.IO.MemoryStream(pole);
+                                System.IO.MemoryStream stream = new System.IO.MemoryStream();
                                 formatter.Serialize(stream, item.Font);
                                 stream.Close();
+                                byte[] pole = stream.ToArray();
                                 String font = "";
                                 for (int i = 0; i < pole.Length; i++)
                                 {
@@ -1690,11 +1686,10 @@ namespace VHDLVisualizerClient
                         }
                     }
                 }
-                // Every signal in GetSignals opens the editor here, whatever the selected row name
-                // is.
+                // A signal of the design opens the editor when its row is selected.
                 foreach (Shape shape in designs[simulDesignIndex].VhdlProject.graphControl.GetSignals())
                 {
-                    if (shape is VHDLPort)
+                    if (shape is VHDLPort && (shape as VHDLPort).PortName == listView1.SelectedItems[0].Text)
                     {
                         this.portinput.textBox1.Text = listView1.SelectedItems[0].SubItems[1].Text;
                         this.listView1.Enabled = false;
@@ -1746,7 +1741,7 @@ namespace VHDLVisualizerClient
                 }
                 foreach (Shape shape in designs[simulDesignIndex].VerilogProject.graphControl.GetSignals())
                 {
-                    if (shape is VerilogPort)
+                    if (shape is VerilogPort && (shape as VerilogPort).PortName == listView1.SelectedItems[0].Text)
                     {
                         this.portinput.textBox1.Text = listView1.SelectedItems[0].SubItems[1].Text;
                         this.listView1.Enabled = false;
@@ -1779,7 +1774,7 @@ namespace VHDLVisualizerClient
             // A vector value whose length equals the pin count is also split into single pins.
             // With "downto" the leftmost character goes to the highest index: for "101" on 3 pins,
             // pin 2 is '1', pin 1 is '0' and pin 0 is '1'.
-            if (sim != null && sim.pincount > 1 && s.Length == sim.pincount || s.Trim() == "")
+            if (sim != null && (sim.pincount > 1 && s.Length == sim.pincount || s.Trim() == ""))
             {
                 for (int i = 0; i < sim.pincount; i++)
                 {
@@ -2379,13 +2374,13 @@ namespace VHDLVisualizerClient
                 proc.StartInfo.CreateNoWindow = true;
                 proc.StartInfo.WorkingDirectory = gtkwavepath.Remove(gtkwavepath.IndexOf("gtkwave.exe"));
                 proc.StartInfo.UseShellExecute = false;
-                proc.StartInfo.RedirectStandardError = true;
-                proc.StartInfo.RedirectStandardOutput = true;
+                proc.StartInfo.RedirectStandardError = false;
+                proc.StartInfo.RedirectStandardOutput = false;
                 proc.Start();
             }
             catch (Exception ex)
             {
-                Console.WriteLine(ex.Message);
+                MessageBox.Show(ex.Message, "GTKWave");
             }
         }
 
@@ -2447,7 +2442,7 @@ namespace VHDLVisualizerClient
             }
             if (designs[simulDesignIndex].VhdlProject.graphControl.IsTestBench)
             {
-                gs.Simulate(openFileDialog1.FileNames, designs[simulDesignIndex].Architecture.EntityName, designs[simulDesignIndex].Architecture.ArchitectureName, workingLibrary.Trim(), textBox2.Text);
+                if (!gs.Simulate(openFileDialog1.FileNames, designs[simulDesignIndex].Architecture.EntityName, designs[simulDesignIndex].Architecture.ArchitectureName, workingLibrary.Trim(), textBox2.Text)) return;
             }            
             else
             {
@@ -2456,7 +2451,7 @@ namespace VHDLVisualizerClient
                 string cesta = ghdlpath.Remove(ghdlpath.IndexOf("ghdl.exe")) + "tmp.vhd";
                 List<string> filenames = new List<string>(openFileDialog1.FileNames);
                 filenames.Add(cesta);
-                gs.Simulate(filenames.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text);
+                if (!gs.Simulate(filenames.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text)) return;
             }
             // Waits 500 ms, then up to three more 500 ms steps until the exit event sets
             // gs_exited.
@@ -2475,7 +2470,7 @@ namespace VHDLVisualizerClient
                     string cesta = ghdlpath.Remove(ghdlpath.IndexOf("ghdl.exe")) + "tmp.vhd";
                     List<string> filenames = new List<string>(openFileDialog1.FileNames);
                     filenames.Add(cesta);
-                    gs.Simulate(filenames.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text);
+                    if (!gs.Simulate(filenames.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text)) return;
                     Thread.Sleep(500);
                     for (int i = 0; i < 3; i++)
                         if (!gs_exited) Thread.Sleep(500);
@@ -2492,7 +2487,7 @@ namespace VHDLVisualizerClient
                             string cesta2 = ghdlpath.Remove(ghdlpath.IndexOf("ghdl.exe")) + "tmp.vhd";
                             List<string> filenames2 = new List<string>(openFileDialog1.FileNames);
                             filenames2.Add(cesta2);
-                            gs.Simulate(filenames2.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text);
+                            if (!gs.Simulate(filenames2.ToArray(), "ghdltest", "ghdltesting", workingLibrary.Trim(), textBox2.Text)) return;
                             Thread.Sleep(500);
                             for (int i = 0; i < 3; i++)
                                 if (!gs_exited) Thread.Sleep(500);
@@ -2657,7 +2652,7 @@ namespace VHDLVisualizerClient
         /// <summary>
         /// Generates tmp.vhd, a testbench entity "ghdltest" that instantiates the design's
         /// top-level ports as component "ghdlcom". Inputs get the user's values; blank inputs get
-        /// neutral defaults from vynulujHodnotu.
+        /// neutral defaults from vynulujHodnotu, or stay unassigned when it has none.
         /// </summary>
         private void createTB(bool assign)
         {
@@ -2713,9 +2708,12 @@ namespace VHDLVisualizerClient
                 else
                 {
                     string hodnota = vynulujHodnotu(sig.typ, sig.range);
-                    if (hodnota != null) tb += sig.signal + " <= " + hodnota;
-                    if (assign) tb += " after 0 fs";
-                    tb += ";\n";
+                    if (hodnota != null)
+                    {
+                        tb += sig.signal + " <= " + hodnota;
+                        if (assign) tb += " after 0 fs";
+                        tb += ";\n";
+                    }
                 }
             }
             tb += "end ghdltesting;";
@@ -2785,9 +2783,12 @@ namespace VHDLVisualizerClient
                     String sstyp = sig.typ;
                     if (sig.typ == "bit") sstyp = "bit_vector(0 to 0)";
                     string hodnota = vynulujHodnotu(sstyp, sig.range);
-                    if (hodnota != null) tb += sig.signal + " <= " + hodnota;
-                    if (assign) tb += " after 0 fs";
-                    tb += ";\n";
+                    if (hodnota != null)
+                    {
+                        tb += sig.signal + " <= " + hodnota;
+                        if (assign) tb += " after 0 fs";
+                        tb += ";\n";
+                    }
                 }
             }
             tb += "end ghdltesting;";
@@ -2848,8 +2849,10 @@ namespace VHDLVisualizerClient
             if (sender is VHDLPort && (sender as VHDLPort).IsSimulation)
             {
                 w_zobraz = true;
-                // These handlers are attached again on every hover, so they run once for each
-                // hover that has happened so far.
+                // The handlers are detached first, so each is attached once however often ports
+                // are hovered.
+                w.MouseHover -= new EventHandler(w_MouseHover);
+                w.MouseEnter -= new EventHandler(w_MouseEnter);
                 w.MouseHover += new EventHandler(w_MouseHover);
                 w.MouseEnter += new EventHandler(w_MouseEnter);
                 w.SetDesktopLocation(MousePosition.X, MousePosition.Y - 80);

@@ -152,21 +152,15 @@ namespace VisualizationClient
 
         public void AddVerilogSource(string filename)
         {
-            // Adding a source still leaves the project unchanged until Compile, so it is not
-            // flagged as modified here.
-            _unsavedchanges = false;
+            // Adding a source leaves the unsaved flag as it is: the XML changes only at Compile.
             try
             {
                 // Does nothing unless the project was opened from Verilog source. XML-loaded
                 // Verilog projects have no converter, so the file is silently ignored.
                 if ((_type == ProjectType.Verilog) && (_verilogtoxml != null))    //add another verilog file
                 {
+                    // Open has already forwarded the converter's progress.
                     _type = ProjectType.Verilog;
-                    _verilogtoxml.ProgressChanged += new EventHandler((sender, e) =>
-                    {
-                        if (ProgressChanged != null)
-                            ProgressChanged(sender, e);
-                    });
                     _verilogtoxml.AddVerilogFile(filename);
                 }
               
@@ -340,15 +334,14 @@ namespace VisualizationClient
                         // Every shape that is not a port or module block counts as a free drawing.
                         if (!(shape is VerilogPort || shape is VerilogModule))
                         {
-                            // The font is binary-serialized into a fixed 450-byte buffer and
-                            // written as a comma-separated decimal list. The text always holds 450
-                            // numbers, with bytes past the serialized data left as 0. For example,
-                            // bytes 0,1,0 give "0,1,0".
+                            // The font is binary-serialized into a growing stream and written as
+                            // a comma-separated decimal list of its bytes. For example, bytes
+                            // 0,1,0 give "0,1,0".
                             IFormatter formatter = new BinaryFormatter();
-                            byte[] buffer = new byte[450];
-                            Stream stream = new MemoryStream(buffer);
+                            MemoryStream stream = new MemoryStream();
                             formatter.Serialize(stream, shape.Font);
                             stream.Close();
+                            byte[] buffer = stream.ToArray();
                             string fontvalue = "";
                             for (int x = 0; x < buffer.Length; x++)
                             {
@@ -523,13 +516,13 @@ namespace VisualizationClient
                         // stored as a Graphic.
                         if (!(shape is VHDLPort || shape is VHDLEntity))
                         {
-                            // Same fixed 450-value font encoding as the Verilog writer, so both
-                            // project kinds load fonts the same way.
+                            // Same font encoding as the Verilog writer, so both project kinds load
+                            // fonts the same way.
                             IFormatter formatter = new BinaryFormatter();
-                            byte[] buffer = new byte[450];
-                            Stream stream = new MemoryStream(buffer);
+                            MemoryStream stream = new MemoryStream();
                             formatter.Serialize(stream, shape.Font);
                             stream.Close();
+                            byte[] buffer = stream.ToArray();
                             string fontvalue = "";
                             for (int x = 0; x < buffer.Length;x++)
                             {

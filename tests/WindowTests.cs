@@ -78,7 +78,7 @@ namespace VHDLVisualizer.Tests
                 using (frmVVSVisualizer next = new frmVVSVisualizer())
                 {
                     next.Show();
-                    Fixtures.Call(next, "calculatorToolStripMenuItem_Click", null, EventArgs.Empty);
+                    Fixtures.Call(next, "setToolsPathToolStripMenuItem_Click", null, EventArgs.Empty);
                     GHDL dialog = Fixtures.Field<GHDL>(next, "ghdlPathForm");
                     Assert.Equal(new[] { ghdl, gtkwave }, new[] { dialog.textBox1.Text, dialog.textBox2.Text });
                     dialog.Hide();

@@ -46,7 +46,7 @@ namespace VHDLVisualizerClient
             this.simulateToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ghdlSimulationToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.gTKWaveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.calculatorToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.setToolsPathToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
@@ -214,7 +214,7 @@ namespace VHDLVisualizerClient
             this.simulateToolStripMenuItem,
             this.ghdlSimulationToolStripMenuItem,
             this.gTKWaveToolStripMenuItem,
-            this.calculatorToolStripMenuItem});
+            this.setToolsPathToolStripMenuItem});
             this.optionsToolStripMenuItem.Name = "optionsToolStripMenuItem";
             this.optionsToolStripMenuItem.Size = new System.Drawing.Size(56, 20);
             this.optionsToolStripMenuItem.Text = "&Options";
@@ -258,7 +258,7 @@ namespace VHDLVisualizerClient
             this.ghdlSimulationToolStripMenuItem.Name = "ghdlSimulationToolStripMenuItem";
             this.ghdlSimulationToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
             this.ghdlSimulationToolStripMenuItem.Text = "GHDL Simulation";
-            this.ghdlSimulationToolStripMenuItem.Click += new System.EventHandler(this.procedureToolStripMenuItem_Click);
+            this.ghdlSimulationToolStripMenuItem.Click += new System.EventHandler(this.ghdlSimulationToolStripMenuItem_Click);
             // 
             // gTKWaveToolStripMenuItem
             // 
@@ -267,12 +267,12 @@ namespace VHDLVisualizerClient
             this.gTKWaveToolStripMenuItem.Text = "GTKWave";
             this.gTKWaveToolStripMenuItem.Click += new System.EventHandler(this.gTKWaveToolStripMenuItem_Click);
             // 
-            // calculatorToolStripMenuItem
+            // setToolsPathToolStripMenuItem
             // 
-            this.calculatorToolStripMenuItem.Name = "calculatorToolStripMenuItem";
-            this.calculatorToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
-            this.calculatorToolStripMenuItem.Text = "Set Tools Path";
-            this.calculatorToolStripMenuItem.Click += new System.EventHandler(this.calculatorToolStripMenuItem_Click);
+            this.setToolsPathToolStripMenuItem.Name = "setToolsPathToolStripMenuItem";
+            this.setToolsPathToolStripMenuItem.Size = new System.Drawing.Size(143, 22);
+            this.setToolsPathToolStripMenuItem.Text = "Set Tools Path";
+            this.setToolsPathToolStripMenuItem.Click += new System.EventHandler(this.setToolsPathToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 
@@ -888,7 +888,7 @@ namespace VHDLVisualizerClient
         private System.Windows.Forms.TabPage tabPage4;
         private System.Windows.Forms.ToolStripMenuItem simulateToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ghdlSimulationToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem calculatorToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem setToolsPathToolStripMenuItem;
         private System.Windows.Forms.Panel panel5;
         private System.Windows.Forms.CheckBox checkBox3;
         private System.Windows.Forms.ComboBox comboBox1;

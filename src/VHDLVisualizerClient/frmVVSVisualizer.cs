@@ -2243,7 +2243,7 @@ namespace VHDLVisualizerClient
             listView1.Columns[1].Width = 2 * (tabControl1.Width / 3) - 9;
         }
 
-        private void procedureToolStripMenuItem_Click(object sender, EventArgs e)
+        private void ghdlSimulationToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (simulDesignIndex == -1)
                 return;
@@ -2431,7 +2431,7 @@ namespace VHDLVisualizerClient
             // Without a GHDL path the tool-path dialog opens instead and nothing is simulated.
             if (ghdlpath == "")
             {
-                calculatorToolStripMenuItem_Click(this, null);
+                setToolsPathToolStripMenuItem_Click(this, null);
                 return;
             }
             gs.ghdl = ghdlpath;
@@ -2537,7 +2537,7 @@ namespace VHDLVisualizerClient
             gs_exited = true;
         }
 
-        private void calculatorToolStripMenuItem_Click(object sender, EventArgs e)
+        private void setToolsPathToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (ghdlpath != "") ghdlPathForm.textBox1.Text = ghdlpath;
             if (gtkwavepath != "") ghdlPathForm.textBox2.Text = gtkwavepath;

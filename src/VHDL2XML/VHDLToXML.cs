@@ -376,11 +376,11 @@ namespace VHDL2XML
                     Rectangle block = new Rectangle(columnX[column], columnY[column], 140, height);
                     columnY[column] += height + 40;
                     positions[instance.Name] = block;
-                    int left = 0, rightSide = 0;
+                    int leftPorts = 0, rightPorts = 0;
                     foreach (KeyValuePair<PortItem, string> association in associations)
                     {
                         bool input = association.Key.Mode == "in";
-                        int k = input ? left++ : rightSide++;
+                        int k = input ? leftPorts++ : rightPorts++;
                         positions[instance.Name + "." + association.Key.Name] = new Rectangle(input ? block.X - 5 : block.Right - 5, block.Y + 25 + k * 20, 10, 10);
                     }
                     right = Math.Max(right, block.Right);

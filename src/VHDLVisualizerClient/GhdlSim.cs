@@ -304,7 +304,7 @@ namespace VHDLVisualizerClient
                                 signal.range = sig.range;
                                 signal.signal = sig.signal;
                                 signal.typ = sig.typ;
-                                sv.Signals2.Add(signal);
+                                sv.Signals.Add(signal);
                                 break;
                             }
                     }
@@ -319,7 +319,7 @@ namespace VHDLVisualizerClient
                                 s.range = sig.range;
                                 s.signal = sig.signal;
                                 s.typ = sig.typ;
-                                sv.Signals2.Add(s);
+                                sv.Signals.Add(s);
                                 break;
                             }
                     }
@@ -342,7 +342,7 @@ namespace VHDLVisualizerClient
 
         public class SignalVal
         {
-            public List<Signal> Signals2 = new List<Signal>();
+            public List<Signal> Signals = new List<Signal>();
             public int time = -1;
         }
 
@@ -354,7 +354,7 @@ namespace VHDLVisualizerClient
         {
             foreach (SignalVal sv in values)
                 if (sv.time <= time)
-                    foreach (Signal s in sv.Signals2)
+                    foreach (Signal s in sv.Signals)
                         foreach (Signal sig in signaly)
                             if (s.signal == sig.signal)
                             {
@@ -367,7 +367,7 @@ namespace VHDLVisualizerClient
         {
             List<string> ret = new List<string>();
             foreach (SignalVal sv in values)
-                foreach (Signal s in sv.Signals2)
+                foreach (Signal s in sv.Signals)
                     if (s.signal == signal)
                     {
                         ret.Add(sv.time.ToString() + " " + s.hodnota);

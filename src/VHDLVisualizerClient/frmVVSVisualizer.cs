@@ -318,7 +318,7 @@ namespace VHDLVisualizerClient
                     {
                         pr.Visible = true;
                         pr.ProcessingLabelAdd = "Readings file ...";
-                        VHDL2XML.VHDLToXML X2V = new VHDL2XML.VHDLToXML();
+                        VHDL2XML.VHDLToXML V2X = new VHDL2XML.VHDLToXML();
 
                         #region Read library files
 
@@ -336,7 +336,7 @@ namespace VHDLVisualizerClient
                                     // Library files are registered under their library's name. The
                                     // files the user selected go under workingLibrary below, which
                                     // is "" until Set Working Library is pressed.
-                                    X2V.AddDesignItem(file, library.LibraryName, r.ReadToEnd());
+                                    V2X.AddDesignItem(file, library.LibraryName, r.ReadToEnd());
                                     r.Close();
                                 }
                                 catch
@@ -362,7 +362,7 @@ namespace VHDLVisualizerClient
                             try
                             {
                                 r = new StreamReader(file);
-                                X2V.AddDesignItem(file, workingLibrary, r.ReadToEnd());
+                                V2X.AddDesignItem(file, workingLibrary, r.ReadToEnd());
                                 r.Close();
                             }
                             catch
@@ -379,10 +379,10 @@ namespace VHDLVisualizerClient
 
                         pr.ProcessingLabel = "Reading files ...OK";
                         pr.ProcessingLabelAdd = "Parsing...";
-                        X2V.Parse();
+                        V2X.Parse();
                         // A design with no structural architecture cannot be drawn, so the open
                         // stops here.
-                        if (X2V.Architectures.Count == 0)
+                        if (V2X.Architectures.Count == 0)
                         {
                             MessageBox.Show("There are no architectures in the design described by structure.");
                             pr.Visible = false;
@@ -391,11 +391,11 @@ namespace VHDLVisualizerClient
 
                         pr.ProcessingLabel = "Parsing...OK";
                         pr.ProcessingLabelAdd = "Possitioning design...";
-                        X2V.PositionDesign();
+                        V2X.PositionDesign();
                         pr.ProcessingLabel = "Possitioning design...OK";
                         pr.ProcessingLabelAdd = "Generating xml...";
 
-                        xmlVhdlProject = X2V.GenerateXML();
+                        xmlVhdlProject = V2X.GenerateXML();
 
                         pr.ProcessingLabel = "Generating xml...OK";
                         pr.ProcessingLabelAdd = "Visualizing xml...";
@@ -708,7 +708,7 @@ namespace VHDLVisualizerClient
                 visibleDesignIndex = listBox1.SelectedIndex;
                 // The design counts as a testbench only if every port on it belongs to an entity
                 // instance, meaning it has no top-level ports of its own.
-                bool theEndIsNearNearestNeighbour = true;
+                bool isTestBench = true;
                 if (visibleDesignIndex > -1 && visibleDesignIndex <= designs.Count - 1)
                 {
                     designs[visibleDesignIndex].VhdlProject.graphControl.Visible = true;
@@ -731,7 +731,7 @@ namespace VHDLVisualizerClient
                         {
                             if (!((shape as VHDLPort).ParentShape is VHDLEntity))
                             {
-                                theEndIsNearNearestNeighbour = false;
+                                isTestBench = false;
                             }
                         }
                     }
@@ -751,7 +751,7 @@ namespace VHDLVisualizerClient
                     }
                     exportToolStripMenuItem.Enabled = true;
                     exportSelToolStripMenuItem.Enabled = true;
-                    designs[visibleDesignIndex].VhdlProject.graphControl.IsTestBench = theEndIsNearNearestNeighbour;
+                    designs[visibleDesignIndex].VhdlProject.graphControl.IsTestBench = isTestBench;
                     designs[visibleDesignIndex].VhdlProject.graphControl.Deselect();
                     // A descent keeps simulDesignIndex on the design where simulation started, so
                     // browsing sub-architectures does not reset the values.
@@ -790,7 +790,7 @@ namespace VHDLVisualizerClient
                 }
 
                 visibleDesignIndex = listBox1.SelectedIndex;
-                bool theEndIsNearNearestNeighbour = true;
+                bool isTestBench = true;
                 if (visibleDesignIndex > -1 && visibleDesignIndex <= designs.Count - 1)
                 {
                     designs[visibleDesignIndex].VerilogProject.graphControl.Visible = true;
@@ -811,7 +811,7 @@ namespace VHDLVisualizerClient
                         {
                             if (!((shape as VerilogPort).ParentShape is VerilogModule))
                             {
-                                theEndIsNearNearestNeighbour = false;
+                                isTestBench = false;
                             }
                         }
                     }
@@ -829,7 +829,7 @@ namespace VHDLVisualizerClient
                     }
                     exportToolStripMenuItem.Enabled = true;
                     exportSelToolStripMenuItem.Enabled = true;
-                    designs[visibleDesignIndex].VerilogProject.graphControl.IsTestBench = theEndIsNearNearestNeighbour;
+                    designs[visibleDesignIndex].VerilogProject.graphControl.IsTestBench = isTestBench;
                     designs[visibleDesignIndex].VerilogProject.graphControl.Deselect();
                     if (!entitymovingdblclick)
                     {
@@ -1785,9 +1785,9 @@ namespace VHDLVisualizerClient
             }
             simul.Prirad(designs[simulDesignIndex].Architecture.GetEntityArchitectureName());
 
-            foreach (GhdlSim.Signal sjg in hodnoty_vstupov)
+            foreach (GhdlSim.Signal sig in hodnoty_vstupov)
             {
-                if (listView1.SelectedItems.Count > 0 && sjg.signal == listView1.SelectedItems[0].Text) sjg.hodnota = s;
+                if (listView1.SelectedItems.Count > 0 && sig.signal == listView1.SelectedItems[0].Text) sig.hodnota = s;
             }
 
             if (IsGHDLSim)
@@ -2251,9 +2251,9 @@ namespace VHDLVisualizerClient
             {
                 MessageBox.Show("Open VHDL source file!"); return;
             }
-            foreach (string xxx in openFileDialog1.FileNames)
+            foreach (string file in openFileDialog1.FileNames)
             {
-                if (xxx.EndsWith(".xvhdl"))
+                if (file.EndsWith(".xvhdl"))
                 {
                     MessageBox.Show("Open VHDL source file!"); return;
                 }

@@ -772,8 +772,7 @@ namespace VHDL2XML
         private static int IntegerValue(Token token)
         {
             int value;
-            bool integer = int.TryParse(token.Text.Replace("_", ""), NumberStyles.None, CultureInfo.InvariantCulture, out value);
-            return token.Kind == TokenKind.Number && integer ? value : -1;
+            return token.Kind == TokenKind.Number && int.TryParse(token.Text.Replace("_", ""), NumberStyles.None, CultureInfo.InvariantCulture, out value) ? value : -1;
         }
 
         private static string Join(List<Token> tokens)

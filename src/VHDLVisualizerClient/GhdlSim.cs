@@ -218,13 +218,11 @@ namespace VHDLVisualizerClient
         {
             if (inst == "")
             {
-                string[] at = riadky[i].Split(' ');
-                inst = at[2];
+                inst = riadky[i].Split(' ')[2];
             }
             else
             {
-                string[] at = riadky[i].Split(' ');
-                inst = inst + "." + at[2];
+                inst = inst + "." + riadky[i].Split(' ')[2];
             }
             i++;
             while (riadky[i].StartsWith("$var"))

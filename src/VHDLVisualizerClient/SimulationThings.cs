@@ -58,10 +58,8 @@ namespace VHDLVisualizerClient
                             val.AddVal(design.Architecture.GetEntityArchitectureName(), portname, ((VHDLShapesLibrary.VHDLPort)shape).GetValue(i),i, design.Architecture.IsStructure, vstupny, 1, false, instance, archinst, GetPortType(shape,i));
                 }
 
-            var sig = design.VhdlProject.graphControl.GetSignals();
-
             //signaly
-            foreach (Netron.GraphLib.Shape shape in sig)
+            foreach (Netron.GraphLib.Shape shape in design.VhdlProject.graphControl.GetSignals())
             {
                 bool instance = false;
                 string name = ((VHDLShapesLibrary.VHDLPort)shape).PortName;

@@ -75,8 +75,7 @@ namespace VHDLVisualizerClient
 
         private void aboutToolStripMenuItem1_Click(object sender, EventArgs e)
         {
-            frmAbout frmabout = new frmAbout(); 
-            frmabout.ShowDialog(this);
+            new frmAbout().ShowDialog(this);
         }
 
         /// <summary>
@@ -224,7 +223,6 @@ namespace VHDLVisualizerClient
         /// </summary>
         private void control_MouseClick(object sender, MouseEventArgs e)
         {
-            bool mame = false;
             foreach (Shape item in ((GraphControl)sender).SelectedShapes)
             {
                 if (item is TextLabel || item is BasicNode || item is SimpleNode)
@@ -236,10 +234,8 @@ namespace VHDLVisualizerClient
                     }
                 }
             }
-            // mame is never set to true, so this line is reached only when no eligible shape was
-            // found, and it clears the grid.
-            if (!mame)
-                this.propertyGrid1.SelectedObject = null;
+            // Reached only when no eligible shape was found, so it clears the grid.
+            this.propertyGrid1.SelectedObject = null;
         }
 
         /// <summary>
@@ -894,10 +890,10 @@ namespace VHDLVisualizerClient
                                                 if (innshape is VHDLPort && String.Compare((innshape as VHDLPort).PortName, portName, true) == 0)
                                                 {
                                                     port.Attribute("anchor").Value = (innshape as VHDLPort).ParentAnchor.ToMyString();
-                                                    port.Attribute("x").Value = (innshape as VHDLPort).X.ToString();
-                                                    port.Attribute("y").Value = (innshape as VHDLPort).Y.ToString();
-                                                    port.Attribute("width").Value = (innshape as VHDLPort).Width.ToString();
-                                                    port.Attribute("height").Value = (innshape as VHDLPort).Height.ToString();
+                                                    port.Attribute("x").Value = innshape.X.ToString();
+                                                    port.Attribute("y").Value = innshape.Y.ToString();
+                                                    port.Attribute("width").Value = innshape.Width.ToString();
+                                                    port.Attribute("height").Value = innshape.Height.ToString();
                                                     break;
                                                 }
                                             }
@@ -946,10 +942,10 @@ namespace VHDLVisualizerClient
                                 if (shape is VHDLPort && (shape as VHDLPort).ParentShape == null && String.Compare((shape as VHDLPort).PortName, portName, true) == 0)
                                 {
                                     port.Attribute("anchor").Value = (shape as VHDLPort).ParentAnchor.ToMyString();
-                                    port.Attribute("x").Value = (shape as VHDLPort).X.ToString();
-                                    port.Attribute("y").Value = (shape as VHDLPort).Y.ToString();
-                                    port.Attribute("width").Value = (shape as VHDLPort).Width.ToString();
-                                    port.Attribute("height").Value = (shape as VHDLPort).Height.ToString();
+                                    port.Attribute("x").Value = shape.X.ToString();
+                                    port.Attribute("y").Value = shape.Y.ToString();
+                                    port.Attribute("width").Value = shape.Width.ToString();
+                                    port.Attribute("height").Value = shape.Height.ToString();
                                     break;
                                 }
                             }
@@ -1099,10 +1095,10 @@ namespace VHDLVisualizerClient
                                                 if (innshape is VerilogPort && String.Compare((innshape as VHDLPort).PortName, portName, true) == 0)
                                                 {
                                                     port.Attribute("anchor").Value = (innshape as VerilogPort).ParentAnchor.ToMyString();
-                                                    port.Attribute("x").Value = (innshape as VerilogPort).X.ToString();
-                                                    port.Attribute("y").Value = (innshape as VerilogPort).Y.ToString();
-                                                    port.Attribute("width").Value = (innshape as VerilogPort).Width.ToString();
-                                                    port.Attribute("height").Value = (innshape as VerilogPort).Height.ToString();
+                                                    port.Attribute("x").Value = innshape.X.ToString();
+                                                    port.Attribute("y").Value = innshape.Y.ToString();
+                                                    port.Attribute("width").Value = innshape.Width.ToString();
+                                                    port.Attribute("height").Value = innshape.Height.ToString();
                                                     break;
                                                 }
                                             }
@@ -1127,10 +1123,10 @@ namespace VHDLVisualizerClient
                                 if (shape is VerilogPort && (shape as VHDLPort).ParentShape == null && String.Compare((shape as VHDLPort).PortName, portName, true) == 0)
                                 {
                                     port.Attribute("anchor").Value = (shape as VerilogPort).ParentAnchor.ToMyString();
-                                    port.Attribute("x").Value = (shape as VerilogPort).X.ToString();
-                                    port.Attribute("y").Value = (shape as VerilogPort).Y.ToString();
-                                    port.Attribute("width").Value = (shape as VerilogPort).Width.ToString();
-                                    port.Attribute("height").Value = (shape as VerilogPort).Height.ToString();
+                                    port.Attribute("x").Value = shape.X.ToString();
+                                    port.Attribute("y").Value = shape.Y.ToString();
+                                    port.Attribute("width").Value = shape.Width.ToString();
+                                    port.Attribute("height").Value = shape.Height.ToString();
                                     break;
                                 }
                             }
@@ -2676,8 +2672,7 @@ namespace VHDLVisualizerClient
             tb += "for ghdlc: ghdlcom use entity " + des.Architecture.EntityFullName + "(" + des.Architecture.ArchitectureName + ");\n";
             foreach (VHDLPort port in ports)
             {
-                String signaltyp = port.PortType;
-                tb += "signal " + port.PortName + ":" + signaltyp;
+                tb += "signal " + port.PortName + ":" + port.PortType;
                 tb += ";\n";
             }
             tb += "begin\n";

@@ -262,8 +262,7 @@ namespace VerilogToXML
         private RecognitionException Expected(string what)
         {
             Token t = Peek();
-            string found = t.Kind == TokenKind.End ? "end of file" : "'" + t.Text + "'";
-            return new RecognitionException("expected " + what + " but found " + found) { Line = t.Line, CharPositionInLine = t.Column };
+            return new RecognitionException("expected " + what + " but found " + (t.Kind == TokenKind.End ? "end of file" : "'" + t.Text + "'")) { Line = t.Line, CharPositionInLine = t.Column };
         }
 
         private RecognitionException Error(int offset, string message)

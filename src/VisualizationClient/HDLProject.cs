@@ -245,10 +245,10 @@ namespace VisualizationClient
                                                 // re-attached to the same side of its block when
                                                 // reloaded.
                                                 p.Attribute("anchor").Value = ((VerilogPort)ss).ParentAnchor.ToMyString();
-                                                p.Attribute("x").Value = ((VerilogPort)ss).X.ToString();
-                                                p.Attribute("y").Value = ((VerilogPort)ss).Y.ToString();
-                                                p.Attribute("width").Value = ((VerilogPort)ss).Width.ToString();
-                                                p.Attribute("height").Value = ((VerilogPort)ss).Height.ToString();
+                                                p.Attribute("x").Value = ss.X.ToString();
+                                                p.Attribute("y").Value = ss.Y.ToString();
+                                                p.Attribute("width").Value = ss.Width.ToString();
+                                                p.Attribute("height").Value = ss.Height.ToString();
                                                 break;
                                             }
                                         }
@@ -275,10 +275,10 @@ namespace VisualizationClient
                             if ((s is VerilogPort)&&(((VerilogPort)s).ParentShape == null)&&(String.Compare(((VerilogPort)s).PortName, portname, true) == 0))
                             {
                                 p.Attribute("anchor").Value = ((VerilogPort)s).ParentAnchor.ToMyString();
-                                p.Attribute("x").Value = ((VerilogPort)s).X.ToString();
-                                p.Attribute("y").Value = ((VerilogPort)s).Y.ToString();
-                                p.Attribute("width").Value = ((VerilogPort)s).Width.ToString();
-                                p.Attribute("height").Value = ((VerilogPort)s).Height.ToString();
+                                p.Attribute("x").Value = s.X.ToString();
+                                p.Attribute("y").Value = s.Y.ToString();
+                                p.Attribute("width").Value = s.Width.ToString();
+                                p.Attribute("height").Value = s.Height.ToString();
                                 break;
                             }
                         }
@@ -430,10 +430,10 @@ namespace VisualizationClient
                                             if ((ss is VHDLPort) && (String.Compare(((VHDLPort)ss).PortName, portname, true) == 0))
                                             {
                                                 p.Attribute("anchor").Value = ((VHDLPort)ss).ParentAnchor.ToMyString();
-                                                p.Attribute("x").Value = ((VHDLPort)ss).X.ToString();
-                                                p.Attribute("y").Value = ((VHDLPort)ss).Y.ToString();
-                                                p.Attribute("width").Value = ((VHDLPort)ss).Width.ToString();
-                                                p.Attribute("height").Value = ((VHDLPort)ss).Height.ToString();
+                                                p.Attribute("x").Value = ss.X.ToString();
+                                                p.Attribute("y").Value = ss.Y.ToString();
+                                                p.Attribute("width").Value = ss.Width.ToString();
+                                                p.Attribute("height").Value = ss.Height.ToString();
                                                 break;
                                             }
                                         }
@@ -458,10 +458,10 @@ namespace VisualizationClient
                             if ((s is VHDLPort) && (((VHDLPort)s).ParentShape == null) && (String.Compare(((VHDLPort)s).PortName, portname, true) == 0))
                             {
                                 p.Attribute("anchor").Value = ((VHDLPort)s).ParentAnchor.ToMyString();
-                                p.Attribute("x").Value = ((VHDLPort)s).X.ToString();
-                                p.Attribute("y").Value = ((VHDLPort)s).Y.ToString();
-                                p.Attribute("width").Value = ((VHDLPort)s).Width.ToString();
-                                p.Attribute("height").Value = ((VHDLPort)s).Height.ToString();
+                                p.Attribute("x").Value = s.X.ToString();
+                                p.Attribute("y").Value = s.Y.ToString();
+                                p.Attribute("width").Value = s.Width.ToString();
+                                p.Attribute("height").Value = s.Height.ToString();
                                 break;
                             }
                         }

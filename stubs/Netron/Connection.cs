@@ -82,8 +82,7 @@ namespace Netron.GraphLib
         /// <summary>Draws the path in black and the branch dots, then marks the extension painted.</summary>
         public virtual void Paint(Graphics g)
         {
-            List<PointF> path = GetPath();
-            g.DrawLines(Pens.Black, path.ToArray());
+            g.DrawLines(Pens.Black, GetPath().ToArray());
             foreach (PointF b in BranchPoints)
             {
                 g.FillEllipse(Brushes.Black, b.X - BranchDotRadius, b.Y - BranchDotRadius,

@@ -1,8 +1,8 @@
 namespace VHDLShapesLibrary
 {
     /// <summary>
-    /// Direction of a VHDL port. In must stay 0: the simulation reads PortMode == 0 as an input.
-    /// Variable marks a global (shared) object whose value cannot be set.
+    /// Direction of a VHDL port. Variable marks a global (shared) object whose value cannot be
+    /// set.
     /// </summary>
     public enum VHDLPortMode
     {

@@ -40,8 +40,7 @@ namespace VHDLVisualizerClient
                 {
                     bool vstupny = false;
 
-                    // PortMode 0 is treated as an input port.
-                    if (((VHDLShapesLibrary.VHDLPort)shape).PortMode == 0) vstupny = true;
+                    if (((VHDLShapesLibrary.VHDLPort)shape).PortMode == VHDLShapesLibrary.VHDLPortMode.In) vstupny = true;
 
                     bool instance = false;
 
@@ -209,7 +208,7 @@ namespace VHDLVisualizerClient
                 {
                     bool vstupny = false;
 
-                    if (((VHDLShapesLibrary.VHDLPort)shape).PortMode == 0) vstupny = true;
+                    if (((VHDLShapesLibrary.VHDLPort)shape).PortMode == VHDLShapesLibrary.VHDLPortMode.In) vstupny = true;
 
                     bool instance = true;
 

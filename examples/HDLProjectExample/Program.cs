@@ -10,7 +10,7 @@ namespace HDLProjectExample
     /// <summary>
     /// Does the caller's part for HDLProject: opens a saved VHDL project, builds its designs,
     /// writes their layout back and saves it; then opens Verilog sources, compiles them, writes
-    /// the layout into the new XML and lists and removes the source files.
+    /// the layout into the new XML, lists the source files, removes the second and lists them again.
     /// Usage: HDLProjectExample saved.xvhdl first.v second.v
     /// </summary>
     static class Program

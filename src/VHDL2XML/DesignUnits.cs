@@ -10,7 +10,7 @@ namespace VHDL2XML
     {
         public string Name = "";
         /// <summary>
-        /// "in", "out", "inout" or "buffer".
+        /// "in", "out", "inout", "buffer" or "linkage".
         /// </summary>
         public string Mode = "in";
         /// <summary>

@@ -201,7 +201,7 @@ namespace VHDL2XML
             }
             else if (i + 1 < _text.Length && _text[i] == '.' && char.IsDigit(_text[i + 1]))
                 i = SkipWhile(i + 1, digit);
-            // An exponent only when digits follow, so that "10ns" stays a number and a unit.
+            // An exponent only when digits, after an optional sign, follow the 'e'.
             if (i + 1 < _text.Length && (_text[i] == 'e' || _text[i] == 'E'))
             {
                 int j = _text[i + 1] == '+' || _text[i + 1] == '-' ? i + 2 : i + 1;

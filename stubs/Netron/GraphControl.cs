@@ -48,7 +48,7 @@ namespace Netron.GraphLib.UI
         /// <summary>Raised after each paint of the control.</summary>
         public event EventHandler OnIsPainted;
 
-        // Stored settings; nothing in this stand-in reads them.
+        // Stored settings; of these the stand-in reads only AllowAddShape (for the canvas menu).
         public bool AllowAddConnection { get; set; }
         public bool AllowAddShape { get; set; }
         public bool AllowDeleteShape { get; set; }

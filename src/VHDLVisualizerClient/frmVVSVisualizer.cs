@@ -248,7 +248,7 @@ namespace VHDLVisualizerClient
             {
                 decimal value = (decimal)(designs[visibleDesignIndex].VhdlProject.graphControl.Zoom * 100);
                 if (value <= numericUpDown1.Maximum && value >= numericUpDown1.Minimum)
-                    numericUpDown1.Value = (decimal)(designs[visibleDesignIndex].VhdlProject.graphControl.Zoom * 100);
+                    numericUpDown1.Value = value;
                 else
                     designs[visibleDesignIndex].VhdlProject.graphControl.Zoom = (float)numericUpDown1.Value / 100;
             }
